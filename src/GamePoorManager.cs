@@ -525,6 +525,7 @@ public class GamePoorManager : MonoBehaviour {
         dustEffectPool = PoolManager.Pools[dustEffectPoolName];                     //尘土特效的初始化
         shadowEffectPool = PoolManager.Pools[shadowEffectPoolName];                 //阴影特效的初始化
         fireEffectPool = PoolManager.Pools[fireEffectPoolName];                     //火焰特效
+        bulletPool = PoolManager.Pools["BulletPool"];                               //子弹池，与BulletRecycler同名
     }
 
     #region 特效对象池的操作

@@ -448,7 +448,6 @@ public class Stone : MonoBehaviour
         
         
         //执行伤害
-        stoneModel.GameManager.UpdateScore(damage);      //积累得分
         if (this.StoneModel.CurrentHp > damage)
         {
             TakeDamage(damage);

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Added by UIBase to each child named "*_C", a sub-panel. It only registers itself with
+/// UIManager under its panel's name, so the panel can find it like a widget.
+/// </summary>
+public class UISubManager : MonoBehaviour
+{
+    private void Awake()
+    {
+        string panelName = UIManager.GetPanelName(transform);
+        if (panelName != null)
+        {
+            UIManager.instance.RegistWight(panelName, transform.name, gameObject);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Spine (spine-unity, not the real package): a skeleton that only records its animation name.
+using UnityEngine;
+
+namespace Spine.Unity
+{
+    public class SkeletonAnimation : MonoBehaviour
+    {
+        [SerializeField] protected string _animationName;
+
+        /// <summary>The looping animation on track 0 (recorded only; nothing is drawn).</summary>
+        public string AnimationName { get { return _animationName; } set { _animationName = value; } }
+    }
+}
