@@ -65,6 +65,7 @@ namespace UnityEngine
             Time.timeScale = 1;
             Engine.time = Engine.unscaledTime = 0;
             Application.platform = RuntimePlatform.WindowsEditor;
+            Application.systemLanguage = SystemLanguage.English;
             Input.SetMouse(false, Vector3.zero);
             Input.BeginFrame();
             AndroidJavaObject.CallLog.Clear();
@@ -96,34 +97,36 @@ namespace UnityEngine
         }
 
         // ---- messages by name (private too, inherited private too) ----
-        static readonly Dictionary<(Type, string), MethodInfo[]> cache = new Dictionary<(Type, string), MethodInfo[]>();
+        static readonly Dictionary<(Type, string), (MethodInfo m, Type param)[]> cache = new Dictionary<(Type, string), (MethodInfo, Type)[]>();
 
-        static MethodInfo[] Find(Type type, string name)
+        static (MethodInfo m, Type param)[] Find(Type type, string name)
         {
-            if (cache.TryGetValue((type, name), out MethodInfo[] found)) return found;
-            var list = new List<MethodInfo>();
+            if (cache.TryGetValue((type, name), out var found)) return found;
+            var list = new List<(MethodInfo, Type)>();
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition) list.Add(m);
+                {
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (m.Name == name && ps.Length <= 1 && !m.IsGenericMethodDefinition) list.Add((m, ps.Length == 1 ? ps[0].ParameterType : null));
+                }
             return cache[(type, name)] = list.ToArray();
         }
 
-        /// <summary>Calls the message if the component has it; false if it has none.</summary>
+        /// <summary>Calls the message if the component has it (most derived first); false if it has none.</summary>
         internal static bool Call(Component c, string name, object arg = null, bool hasArg = false)
         {
-            MethodInfo pick = null;
-            foreach (MethodInfo m in Find(c.GetType(), name))
+            (MethodInfo m, Type param) pick = default;
+            foreach (var x in Find(c.GetType(), name))
             {
-                ParameterInfo[] ps = m.GetParameters();
-                bool fits = ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType || Nullable.GetUnderlyingType(ps[0].ParameterType) != null : ps[0].ParameterType.IsInstanceOfType(arg));
-                if (hasArg && fits) { pick = m; break; }
-                if (pick == null && (ps.Length == 0 || !hasArg && ps.Length == 1)) pick = m;
+                bool fits = x.param != null && (arg == null ? Default(x.param) == null : x.param.IsInstanceOfType(arg));
+                if (hasArg && fits) { pick = x; break; }
+                if (pick.m == null && (x.param == null || !hasArg)) pick = x;
             }
-            if (pick == null) return false;
-            object[] args = pick.GetParameters().Length == 0 ? null : new[] { hasArg ? arg : Default(pick.GetParameters()[0].ParameterType) };
+            if (pick.m == null) return false;
+            object[] args = pick.param == null ? null : new[] { hasArg ? arg : Default(pick.param) };
             try
             {
-                object r = pick.Invoke(c, args);
+                object r = pick.m.Invoke(c, args);
                 if (r is IEnumerator e && c is MonoBehaviour mb) StartRoutine(mb, e);
             }
             catch (TargetInvocationException ex) { Report(ex.InnerException, c.GetType().Name + "." + name); }

@@ -44,6 +44,7 @@ namespace UnityEngine
         public static void Save()
         {
             Store s = S;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllText(file, JsonSerializer.Serialize(s, new JsonSerializerOptions { WriteIndented = true }));
         }
     }
