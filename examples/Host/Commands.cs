@@ -35,7 +35,7 @@ public class Commands
         {
             case "frames": EngineLoop.Frames(Int(words[1])); break;
             case "seed": UnityEngine.Random.InitState(Int(words[1])); break;   // host extra: repeatable stones
-            case "press": Touch(true, words[1], words[2]); break;
+            case "press":
             case "move": Touch(true, words[1], words[2]); break;
             case "release": Touch(false, null, null); break;
             case "click": Find(rest).SendMessage("OnClick"); break;
@@ -53,7 +53,8 @@ public class Commands
                 break;
             case "show": Show(rest); break;
             case "scene":
-                SceneManager.LoadScene(rest);
+                if (int.TryParse(rest, out int index)) SceneManager.LoadScene(index);
+                else SceneManager.LoadScene(rest);
                 EngineLoop.Frame();
                 break;
             case "quit":
@@ -167,11 +168,17 @@ public class Commands
     {
         var parts = new List<string> { new string(' ', 2 * depth) + t.name };
         if (!t.gameObject.activeSelf) parts.Add("[off]");
-        if (t.GetComponent<Renderer>() != null)
+        if (t.GetComponent<Renderer>() != null && !InUi(t))
             parts.Add("pos=(" + t.position.x.ToString("0.00", CultureInfo.InvariantCulture) + "," + t.position.y.ToString("0.00", CultureInfo.InvariantCulture) + ")");
         foreach (Component c in t.GetComponents<Component>()) Describe(c, parts);
         output.WriteLine(string.Join("  ", parts));
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1);
+    }
+
+    private static bool InUi(Transform t)
+    {
+        for (; t != null; t = t.parent) if (t.name == "UI Root") return true;
+        return false;
     }
 
     private static void Describe(Component c, List<string> parts)

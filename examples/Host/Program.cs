@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -34,6 +35,8 @@ public static class Program
                 }
             }
         }
+        if (EngineLoop.Exceptions.Count > 0)
+            Console.WriteLine("-- " + EngineLoop.Exceptions.Count + " exception(s) in game code (logged on stderr)");
         return 0;
     }
 }

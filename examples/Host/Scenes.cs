@@ -120,7 +120,7 @@ public static class Scenes
         foreach (string pool in new[] { "HitEffectPool", "ExplodeEffectPool", "MoneyEffectPool", "DustEffectPool", "ShadwEffectPool", "FireEffectPool" })
             Pool(pool);
 
-        Ui ui = BuildUi(p);
+        Ui ui = BuildUi();
 
         GameObject gameController = Go("GameController", null, "GameController");
         Add<NativePlantformCallHelper>(gameController);
@@ -169,6 +169,8 @@ public static class Scenes
         AddTween(tabs, Vector3.zero, new Vector3(0, -600, 0));
         UpgradeTabs(tabs, false);
         Add<UpgradePanelContro>(tabs);
+        // A tutorial overlay that puts a pulsing copy of a highlighted button on top.
+        Add<PanelGuide>(Go("Panel-HighlightGuide", root)).highlight = tabs.transform.Find("Button-Speed").gameObject;
 
         // The uGUI panel: UIBase gives each "*_N" child a UIBehaviour, which registers with UIManager.
         GameObject manager = Go("UIManager");
@@ -372,7 +374,7 @@ public static class Scenes
     }
 
     /// <summary>"UI Root" with every panel. Panels that hide themselves in Start are built active.</summary>
-    static Ui BuildUi(Prefabs p)
+    static Ui BuildUi()
     {
         var ui = new Ui();
         GameObject root = Go("UI Root");
@@ -554,21 +556,22 @@ public static class Scenes
         }
         AddSprite(panel, "Sprite-BottomBg", "upgrade_bg");
         AddSprite(panel, "Sprite-BottomBg/Sprite-Line", "upgrade_line");
-        Container(panel, "Container-SpeedUp", "Label-FireSpeedNumber", true);
-        Container(panel, "Container-DamageUp", "Label-DamageNumber", false);
-        Container(panel, "Container-OnLineCoinUp", "Label-OnLineCoinGainNumber", false);
-        Container(panel, "Container-OffLineCoinUp", "Label-OffLineCoinGainNumber", false);
+        Container(panel, "Container-SpeedUp", "Label-FireSpeedNumber", "{[fire]} BULLETS/S");
+        Container(panel, "Container-DamageUp", "Label-DamageNumber", "");
+        Container(panel, "Container-OnLineCoinUp", "Label-OnLineCoinGainNumber", "");
+        Container(panel, "Container-OffLineCoinUp", "Label-OffLineCoinGainNumber", "");
         Add<SpeedUpContro>(Node(panel, "Sprite-BottomBg/Container-SpeedUp"));
         Add<DamageUpController>(Node(panel, "Sprite-BottomBg/Container-DamageUp"));
         Add<OnLineCoinUpContro>(Node(panel, "Sprite-BottomBg/Container-OnLineCoinUp"));
         Add<OffLineCoinUpContro>(Node(panel, "Sprite-BottomBg/Container-OffLineCoinUp"));
     }
 
-    static void Container(GameObject panel, string name, string numberLabel, bool localized)
+    /// <summary>An upgrade container; a number label with a {[parameter]} text gets I2's parameters.</summary>
+    static void Container(GameObject panel, string name, string numberLabel, string text)
     {
         GameObject c = Node(panel, "Sprite-BottomBg/" + name);
-        UILabel number = AddLabel(c, numberLabel, "");
-        if (localized) Add<LocalizationParamsManager>(number.gameObject);
+        UILabel number = AddLabel(c, numberLabel, text);
+        if (text.Contains("{[")) Add<LocalizationParamsManager>(number.gameObject);
         AddButton(c, "Button-UpGrade", "0", true);
         AddButton(c, "Button-AdUpdate", "FREE", true);
     }
