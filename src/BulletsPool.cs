@@ -17,18 +17,10 @@ public class BulletsPool : MonoBehaviour
     }
 
     /// <summary>
-    /// Pooled bullets are children of the pool object, so every one of them, active or not, gets
-    /// the sprite. Unlike GamePoorManager.ChangeBulletSprite this does not need InitPool first.
+    /// The pooled bullets are the children of the "BulletPool" pool, which GamePoorManager holds.
     /// </summary>
     public void ChangeBulletSprite(Sprite sprite)
     {
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            SpriteRenderer spriteRenderer = transform.GetChild(i).GetComponent<SpriteRenderer>();
-            if (spriteRenderer != null)
-            {
-                spriteRenderer.sprite = sprite;
-            }
-        }
+        GamePoorManager._instance.ChangeBulletSprite(sprite);
     }
 }

@@ -21,25 +21,9 @@ public class FloorShake : MonoBehaviour
 
     public void Shaking(EStoneSizeType eStoneType)
     {
-        float shake = 0;
-        switch (eStoneType)
-        {
-            case EStoneSizeType.E_Small:
-                shake = 0.035f;
-                break;
-            case EStoneSizeType.E_Center:
-                shake = 0.055f;
-                break;
-            case EStoneSizeType.E_Large:
-                shake = 0.075f;
-                break;
-            case EStoneSizeType.E_Huge:
-                shake = 0.092f;
-                break;
-            default:
-                break;
-        }
-        // As for the camera, the amplitude is also the duration in seconds.
+        // From 0.035 for a small stone up to 0.095 for a huge one; as for the camera, the
+        // amplitude is also the duration in seconds.
+        float shake = 0.035f + 0.02f * (int)eStoneType;
         shakeDir = new Vector3(shake, shake, 0);
         totalTime = shake;
         currentTime = shake;

@@ -168,7 +168,7 @@ public class Commands
     {
         var parts = new List<string> { new string(' ', 2 * depth) + t.name };
         if (!t.gameObject.activeSelf) parts.Add("[off]");
-        if (t.GetComponent<Renderer>() != null && !InUi(t))
+        if (t.GetComponent<Renderer>() != null && !InUi(t) || t.GetComponent<UIBase>() != null)   // a uGUI panel: screen px
             parts.Add("pos=(" + t.position.x.ToString("0.00", CultureInfo.InvariantCulture) + "," + t.position.y.ToString("0.00", CultureInfo.InvariantCulture) + ")");
         foreach (Component c in t.GetComponents<Component>()) Describe(c, parts);
         output.WriteLine(string.Join("  ", parts));
