@@ -18,11 +18,6 @@ public class ParticleController : MonoBehaviour
     private EStoneSizeType particleSize = EStoneSizeType.E_Small;
     private Texture particleImage;
 
-    public bool IsPlaying { get => isPlaying; }
-    public Color ParticleColor { get => particleColor; }
-    public EStoneSizeType ParticleSize { get => particleSize; }
-    public Texture ParticleImage { get => particleImage; }
-
     public void ShowEffect()
     {
         isPlaying = true;

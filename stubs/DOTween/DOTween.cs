@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad }
+    public enum Ease { Linear = 1, OutQuad = 3 }
 
     public abstract class Tween
     {
@@ -76,8 +76,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: k = t; break;
-                case Ease.InQuad: k = t * t; break;
-                case Ease.InOutQuad: k = t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t); break;
                 default: k = 1f - (1f - t) * (1f - t); break;   // OutQuad
             }
             Vector3 v = startValue + (endValue - startValue) * k;
@@ -99,9 +97,6 @@ namespace DG.Tweening
     {
         private static readonly List<Tween> tweens = new List<Tween>();
         private static DOTweenComponent runner;
-
-        /// <summary>Tweens still running (a host extra that real DOTween also has).</summary>
-        public static int TotalPlayingTweens() { return tweens.Count; }
 
         internal static T Add<T>(T t) where T : Tween
         {

@@ -31,11 +31,11 @@ public class EventDelegate
 
 public class UIButtonColor : MonoBehaviour
 {
-    public enum State { Normal, Hover, Pressed, Disabled }
+    public enum State { Normal, Disabled = 3 }
 
-    [SerializeField] protected State mState = State.Normal;
+    protected State mState = State.Normal;
 
-    public State state { get { return mState; } set { SetState(value, false); } }
+    public State state { get { return mState; } }
 
     /// <summary>Records the state; there is no colour fade to play.</summary>
     public virtual void SetState(State state, bool instant) { mState = state; }
@@ -46,7 +46,7 @@ public class UIButton : UIButtonColor
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public string disabledSprite;
 
-    [SerializeField] protected string mNormalSprite;
+    protected string mNormalSprite;
 
     /// <summary>The sprite shown in the Normal state; set at once on a UISprite of this object while Normal.</summary>
     public string normalSprite
@@ -81,10 +81,10 @@ public class UIButton : UIButtonColor
 
 public class UIWidget : MonoBehaviour
 {
-    [SerializeField] protected Color mColor = Color.white;
-    [SerializeField] protected int mWidth = 100;
-    [SerializeField] protected int mHeight = 100;
-    [SerializeField] protected int mDepth = 0;
+    protected Color mColor = Color.white;
+    protected int mWidth = 100;
+    protected int mHeight = 100;
+    protected int mDepth = 0;
 
     public Color color { get { return mColor; } set { mColor = value; } }
     public int width { get { return mWidth; } set { mWidth = value; } }
@@ -95,29 +95,29 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-    [SerializeField] protected string mText = "";
+    protected string mText = "";
 
     public string text { get { return mText; } set { mText = value ?? ""; } }
 }
 
 public class UIBasicSprite : UIWidget
 {
-    [SerializeField] protected float mFillAmount = 1f;
+    protected float mFillAmount = 1f;
 
     public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }
 
 public class UISprite : UIBasicSprite
 {
-    [SerializeField] protected string mSpriteName;
+    protected string mSpriteName;
 
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 }
 
 public class UITexture : UIBasicSprite
 {
-    [SerializeField] protected Material mMat;
-    [SerializeField] protected Texture mTexture;
+    protected Material mMat;
+    protected Texture mTexture;
 
     public override Material material { get { return mMat; } set { mMat = value; } }
     public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
@@ -134,8 +134,8 @@ public class TweenPosition : MonoBehaviour
     public Vector3 to;
     public float duration = 1f;
 
-    [SerializeField] protected float mFactor = 0f;
-    [SerializeField] protected int mDirection = 1;
+    protected float mFactor = 0f;
+    protected int mDirection = 1;
 
     /// <summary>1 while playing (or last played) forward, -1 in reverse.</summary>
     public int direction { get { return mDirection; } }
@@ -236,7 +236,7 @@ public class UIToggle : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
-    [SerializeField] protected float mValue = 1f;
+    protected float mValue = 1f;
 
     public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
 }

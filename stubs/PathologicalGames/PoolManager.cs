@@ -25,10 +25,6 @@ namespace PathologicalGames
             }
         }
 
-        public int Count { get { return pools.Count; } }
-        public bool ContainsKey(string key) { return pools.ContainsKey(key); }
-        public bool TryGetValue(string key, out SpawnPool pool) { return pools.TryGetValue(key, out pool); }
-
         internal void Add(SpawnPool pool) { pools[pool.poolName] = pool; }
 
         internal void Remove(SpawnPool pool)
@@ -94,18 +90,6 @@ namespace PathologicalGames
                 }
             }
             Debug.LogError("SpawnPool " + poolName + ": " + instance.name + " was not spawned by this pool.");
-        }
-
-        /// <summary>Host extra: spawned instances of this pool that are active now.</summary>
-        public int ActiveCount
-        {
-            get
-            {
-                int n = 0;
-                foreach (KeyValuePair<GameObject, Transform> p in instances)
-                    if (p.Value != null && p.Value.gameObject.activeSelf) n++;
-                return n;
-            }
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Spine.Unity
 {
     public class SkeletonAnimation : MonoBehaviour
     {
-        [SerializeField] protected string _animationName;
+        protected string _animationName;
 
         /// <summary>The looping animation on track 0 (recorded only; nothing is drawn).</summary>
         public string AnimationName { get { return _animationName; } set { _animationName = value; } }

@@ -8,12 +8,11 @@ namespace UnityEngine
         sealed class ClipEvent { public string whileBool, method; public float period, t; public object argument; }
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly List<ClipEvent> clips = new List<ClipEvent>();
-        internal readonly List<string> triggers = new List<string>();
 
         public float speed { get; set; } = 1;
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void SetTrigger(string name) => triggers.Add(name);
+        public void SetTrigger(string name) { }
         public int GetLayerIndex(string layerName) => 0;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
 

@@ -4,22 +4,16 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-        Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-        Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-    }
+    public enum SystemLanguage { English = 10 }
 
     public class Application
     {
         /// <summary>WindowsEditor unless set (stand-in setter).</summary>
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
-        /// <summary>English unless set (stand-in setter).</summary>
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        /// <summary>Always English.</summary>
+        public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
         /// <summary>$PERSISTENT_DATA_PATH, else &lt;app folder&gt;/PersistentData; created if missing.</summary>
         public static string persistentDataPath
@@ -47,7 +41,6 @@ namespace UnityEngine
         public static void Log(object message) => Write("", message);
         public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogException(Exception exception) => Write("Exception: ", exception);
         public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
     }
 
@@ -79,7 +72,7 @@ namespace UnityEngine
         {
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
             if (!File.Exists(path)) { error = "Couldn't open file " + path; return; }
-            texture = new Texture2D(2, 2) { name = Path.GetFileName(path), data = File.ReadAllBytes(path) };
+            texture = new Texture2D(2, 2) { name = Path.GetFileName(path), bytes = File.ReadAllBytes(path) };
         }
         public bool isDone => true;
         public string error { get; }

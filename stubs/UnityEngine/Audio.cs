@@ -7,12 +7,10 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1;
         /// <summary>True from Play until Stop.</summary>
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public void PlayOneShot(AudioClip clip) { }
     }
 }

@@ -40,7 +40,6 @@ namespace UnityEngine
             Engine.Each("LateUpdate");
             Engine.EndOfFrame();
             Engine.time += Time.deltaTime;
-            Engine.unscaledTime += Time.unscaledDeltaTime;
             FrameCount++;
         }
 
@@ -63,9 +62,8 @@ namespace UnityEngine
             SceneManager.pending = null;
             PlayerPrefs.Drop();
             Time.timeScale = 1;
-            Engine.time = Engine.unscaledTime = 0;
+            Engine.time = 0;
             Application.platform = RuntimePlatform.WindowsEditor;
-            Application.systemLanguage = SystemLanguage.English;
             Input.SetMouse(false, Vector3.zero);
             Input.BeginFrame();
             AndroidJavaObject.CallLog.Clear();
@@ -84,7 +82,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static bool building, inFrame;
         internal static int cloning;
-        internal static double time, unscaledTime;
+        internal static double time;
         internal static bool Quiet => building || cloning > 0;
 
         internal sealed class Pending { public MonoBehaviour owner; public string method; public double due; }
@@ -259,7 +257,6 @@ namespace UnityEngine
             if (r.done) return;
             if (!Object.Alive(r.owner) || !r.owner.go.activeInHierarchy) { r.done = true; routines.Remove(r); return; }
             if (r.stepFrame == EngineLoop.FrameCount) return;
-            if (r.wait is WaitForSeconds && time + 1e-6 < r.until) return;
             if (r.wait is Coroutine other && !other.done) return;
             Step(r);
         }
@@ -278,7 +275,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { r.stack.Push(nested); continue; }
                 r.wait = y;
-                if (y is WaitForSeconds w) r.until = time + w.seconds;
                 return;
             }
             r.done = true;
@@ -293,8 +289,5 @@ namespace UnityEngine
         public static float deltaTime => Step * timeScale;
         public static float unscaledDeltaTime => Step;
         public static float timeScale { get; set; } = 1;
-        /// <summary>Scaled seconds since the start (or the last EngineLoop.Reset).</summary>
-        public static float time => (float)Engine.time;
-        public static float unscaledTime => (float)Engine.unscaledTime;
     }
 }

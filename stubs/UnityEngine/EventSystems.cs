@@ -17,11 +17,7 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
     }
 
-    public enum EventTriggerType
-    {
-        PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected,
-        Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
-    }
+    public enum EventTriggerType { PointerClick = 4, Drag = 5, BeginDrag = 13 }
 
     public class EventTrigger : MonoBehaviour
     {
@@ -32,14 +28,12 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
 
-        public List<Entry> triggers { get; set; } = new List<Entry>();
+        public List<Entry> triggers { get; } = new List<Entry>();
 
         void Execute(EventTriggerType id, BaseEventData data)
         {
             foreach (Entry e in triggers.ToArray()) if (e.eventID == id) e.callback.Invoke(data);
         }
         public virtual void OnBeginDrag(PointerEventData eventData) => Execute(EventTriggerType.BeginDrag, eventData);
-        public virtual void OnDrag(PointerEventData eventData) => Execute(EventTriggerType.Drag, eventData);
-        public virtual void OnPointerClick(PointerEventData eventData) => Execute(EventTriggerType.PointerClick, eventData);
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal string tagName = "Untagged";
         Transform trans;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             objName = name;
@@ -74,12 +73,6 @@ namespace UnityEngine
             foreach (Component c in g.comps) if (c is T t && Alive(c)) r.Add(t);
             foreach (Transform ch in g.trans.children.ToArray()) Collect(ch.go, inactive, r);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = trans; t != null; t = t.parentT)
-                if (t.go.activeInHierarchy && t.go.GetComponent(typeof(T)) is T found) return found;
-            return default;
-        }
 
         /// <summary>Calls the method by name on every component (private too); not on an inactive object.</summary>
         public void SendMessage(string methodName) => Send(methodName, null, false);
@@ -91,7 +84,6 @@ namespace UnityEngine
         }
         /// <summary>This object and then each parent.</summary>
         public void SendMessageUpwards(string methodName) => Upwards(methodName, null, false);
-        public void SendMessageUpwards(string methodName, object value) => Upwards(methodName, value, true);
         void Upwards(string methodName, object value, bool hasArg)
         {
             if (!activeInHierarchy) return;

@@ -32,7 +32,6 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame (OnDestroy then).</summary>
         public static void Destroy(Object obj) { if (Alive(obj)) Engine.pendingDestroy.Add(obj); }
-        public static void DestroyImmediate(Object obj) => Engine.Kill(obj, true);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.go;
@@ -107,7 +106,7 @@ namespace UnityEngine
 
         static bool IsStub(Type t) => t.Assembly == typeof(Object).Assembly;
 
-        // Game classes: public or [SerializeField] fields (Unity's serialization); stand-in types: every field but [NonSerialized] ones.
+        // Game classes: public fields (Unity's serialization); stand-in types: every field but [NonSerialized] ones.
         static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
         {
             for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != null; t = t.BaseType)
@@ -120,7 +119,7 @@ namespace UnityEngine
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                if (!stub && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serialized(f.FieldType, true))) continue;
+                if (!stub && (f.IsInitOnly || !f.IsPublic || !Serialized(f.FieldType, true))) continue;
                 if (CopyValue(f.GetValue(src), stub, map, out object v)) f.SetValue(dst, v);
             }
         }
@@ -200,12 +199,8 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 }

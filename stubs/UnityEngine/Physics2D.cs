@@ -9,10 +9,7 @@ namespace UnityEngine
         public bool simulated { get; set; } = true;
     }
 
-    public class Collider2D : Behaviour
-    {
-        public bool isTrigger { get; set; }
-    }
+    public class Collider2D : Behaviour { }
 
     public class BoxCollider2D : Collider2D { }
 
@@ -35,8 +32,6 @@ namespace UnityEngine
             contacts = new[] { new ContactPoint2D { point = contactPoint } };
         }
         public Transform transform { get; }
-        public GameObject gameObject => transform.gameObject;
-        public Collider2D collider => transform.GetComponent<Collider2D>();
         public ContactPoint2D[] contacts { get; }
     }
 

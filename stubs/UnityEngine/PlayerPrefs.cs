@@ -38,7 +38,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Forget(key); S.ints[key] = value; }
         public static void SetFloat(string key, float value) { Forget(key); S.floats[key] = value; }
         public static void SetString(string key, string value) { Forget(key); S.strings[key] = value; }
-        public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
 
         /// <summary>Writes prefs.json (also done by EngineLoop.Quit).</summary>
         public static void Save()

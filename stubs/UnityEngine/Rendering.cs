@@ -3,18 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        internal byte[] data = new byte[0];
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        /// <summary>The bytes it was loaded from (WWW) or empty.</summary>
-        public byte[] GetRawTextureData() => data;
+        public Texture2D(int width, int height) { }
+        internal byte[] bytes;      // the image file's bytes, as WWW read them
     }
 
     public class Sprite : Object { }
@@ -27,21 +21,18 @@ namespace UnityEngine
         public int renderQueue { get; set; } = 3000;
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public Texture mainTexture => GetTexture("_MainTex");
     }
 
     public sealed class MaterialPropertyBlock
     {
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        public void SetTexture(string name, Texture value) => textures[name] = value;
-        public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
+        public void SetTexture(string name, Texture value) { }
     }
 
     public class Renderer : Component
     {
         Material shared;
         [System.NonSerialized] bool own;
-        internal MaterialPropertyBlock block;
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         /// <summary>This renderer's own copy of its material (made on first use, so a clone does not share it).</summary>
@@ -50,7 +41,7 @@ namespace UnityEngine
             get { if (!own) { shared = new Material(shared); own = true; } return shared; }
             set { shared = value; own = true; }
         }
-        public void SetPropertyBlock(MaterialPropertyBlock properties) => block = properties;
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
     }
 
     public sealed class SpriteRenderer : Renderer

@@ -1,10 +1,9 @@
 // Stand-in for Unity's UnityEngine (not the real engine): Transform hierarchy with local/world position, rotation, scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -15,13 +14,10 @@ namespace UnityEngine
         internal Transform() { }
 
         internal Transform Root() => parentT == null ? this : parentT.Root();
-        public Transform root => Root();
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == null) p = null;
@@ -66,13 +62,9 @@ namespace UnityEngine
             set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
         public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         /// <summary>Moves along the local axes.</summary>
         public void Translate(Vector3 translation) => position += rotation * translation;
-        /// <summary>Turns about the local axis.</summary>
-        public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 
         /// <summary>A child by name or by path "a/b"; inactive children too.</summary>
         public Transform Find(string n)
@@ -101,10 +93,5 @@ namespace UnityEngine
         }
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentT) if (ReferenceEquals(t, p)) return true;
-            return false;
-        }
     }
 }

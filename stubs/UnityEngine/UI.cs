@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
     }
 
@@ -19,8 +17,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in calls.ToArray()) a(arg0); }
     }
 }
@@ -32,7 +28,7 @@ namespace UnityEngine.UI
     public class Button : MonoBehaviour
     {
         public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class Text : MonoBehaviour
@@ -43,9 +39,6 @@ namespace UnityEngine.UI
     public class Slider : MonoBehaviour
     {
         public class SliderEvent : UnityEvent<float> { }
-        float v;
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-        /// <summary>Setting a different value runs onValueChanged.</summary>
-        public float value { get => v; set { if (v != value) { v = value; onValueChanged.Invoke(value); } } }
+        public SliderEvent onValueChanged { get; } = new SliderEvent();
     }
 }
