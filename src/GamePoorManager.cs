@@ -1588,6 +1588,9 @@ public class GamePoorManager : MonoBehaviour {
         LoadReadyPhotoTimes();
         LoadBossCheckParams();
         LoadBossCheckIndex();
+        reduceDiffcultyHpParam = PlayerPrefs.GetFloat("reduce_diffculty_hp_param", 1);             //降低难度
+        reduceDiffcultyExpMin = PlayerPrefs.GetFloat("reduce_diffculty_exp_min", 1);
+        reduceDiffcultyExpMax = PlayerPrefs.GetFloat("reduce_diffculty_exp_max", 1);
     }
 
     public bool CouldPay(int coinCoser)

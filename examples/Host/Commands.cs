@@ -145,6 +145,7 @@ public class Commands
             foreach (GameObject other in others)
             {
                 if (receiver == null || !receiver.activeInHierarchy || other == null || !other.activeInHierarchy) continue;
+                if (Off(receiver) || Off(other)) continue;   // physics reports no contact of a disabled collider
                 if (collision)
                     receiver.SendMessage("OnCollisionEnter2D", new Collision2D(other.transform, other.transform.position));
                 else
@@ -152,6 +153,8 @@ public class Commands
             }
         }
     }
+
+    private static bool Off(GameObject go) => go.GetComponent<Collider2D>() is Collider2D c && !c.enabled;
 
     // ---------------------------------------------------------------- show
 
