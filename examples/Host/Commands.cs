@@ -55,7 +55,7 @@ public class Commands
             case "scene":
                 if (int.TryParse(rest, out int index)) SceneManager.LoadScene(index);
                 else SceneManager.LoadScene(rest);
-                EngineLoop.Frame();
+                EngineLoop.Frames(2);   // the load, then the first frame: every Start has run
                 break;
             case "quit":
                 EngineLoop.Quit();
