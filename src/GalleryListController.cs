@@ -97,8 +97,7 @@ public class GalleryListController : MonoBehaviour
     public void OnItemDeleted(GalleryItemContro item)
     {
         items.Remove(item);
-        item.gameObject.SetActive(false);
-        Destroy(item.gameObject);
+        DestroyItem(item);
         ResetGarbegeClick();
         UpdateGrid();
         bossSelectPanel.DeleteFinished();
@@ -122,12 +121,17 @@ public class GalleryListController : MonoBehaviour
         {
             if (items[i] != null)
             {
-                // Hidden at once, since Destroy only happens at the end of the frame.
-                items[i].gameObject.SetActive(false);
-                Destroy(items[i].gameObject);
+                DestroyItem(items[i]);
             }
         }
         items.Clear();
+    }
+
+    private void DestroyItem(GalleryItemContro item)
+    {
+        // Hidden at once, since Destroy only happens at the end of the frame.
+        item.gameObject.SetActive(false);
+        Destroy(item.gameObject);
     }
 
     /// <summary>

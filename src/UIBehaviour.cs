@@ -11,11 +11,7 @@ public class UIBehaviour : MonoBehaviour
 {
     private void Awake()
     {
-        string panelName = UIManager.GetPanelName(transform);
-        if (panelName != null)
-        {
-            UIManager.instance.RegistWight(panelName, transform.name, gameObject);
-        }
+        UIManager.instance.RegistWight(transform);
     }
 
     public void AddButtonListener(UnityAction action)

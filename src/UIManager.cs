@@ -17,13 +17,23 @@ public class UIManager : MonoBehaviour
         instance = this;
     }
 
-    public void RegistWight(string panelName, string wightName, GameObject obj)
+    /// <summary>
+    /// Registers a widget under the name of the nearest UIBase at or above it, i.e. its panel.
+    /// </summary>
+    public void RegistWight(Transform wight)
     {
-        if (!allWights.ContainsKey(panelName))
+        for (Transform t = wight; t != null; t = t.parent)
         {
-            allWights[panelName] = new Dictionary<string, GameObject>();
+            if (t.GetComponent<UIBase>() != null)
+            {
+                if (!allWights.ContainsKey(t.name))
+                {
+                    allWights[t.name] = new Dictionary<string, GameObject>();
+                }
+                allWights[t.name][wight.name] = wight.gameObject;
+                return;
+            }
         }
-        allWights[panelName][wightName] = obj;
     }
 
     public void UnRegistPanel(string panelName)
@@ -38,21 +48,6 @@ public class UIManager : MonoBehaviour
         if (allWights.TryGetValue(panelName, out wights) && wights.TryGetValue(wightName, out obj))
         {
             return obj;
-        }
-        return null;
-    }
-
-    /// <summary>
-    /// The name of the nearest UIBase at or above this object, i.e. the panel it belongs to.
-    /// </summary>
-    public static string GetPanelName(Transform wight)
-    {
-        for (Transform t = wight; t != null; t = t.parent)
-        {
-            if (t.GetComponent<UIBase>() != null)
-            {
-                return t.name;
-            }
         }
         return null;
     }

@@ -8,10 +8,6 @@ public class UISubManager : MonoBehaviour
 {
     private void Awake()
     {
-        string panelName = UIManager.GetPanelName(transform);
-        if (panelName != null)
-        {
-            UIManager.instance.RegistWight(panelName, transform.name, gameObject);
-        }
+        UIManager.instance.RegistWight(transform);
     }
 }

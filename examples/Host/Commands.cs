@@ -125,8 +125,7 @@ public class Commands
     /// <summary>A tap on a collider object; like Unity, nothing happens while its collider is off.</summary>
     private void MouseDown(GameObject go)
     {
-        Collider2D collider = go.GetComponent<Collider2D>();
-        if (collider != null && !collider.enabled) output.WriteLine("(" + go.name + ": collider off)");
+        if (Off(go)) output.WriteLine("(" + go.name + ": collider off)");
         else go.SendMessage("OnMouseDown");
     }
 

@@ -196,11 +196,7 @@ namespace UnityEngine
                 Subtree(g, all);
                 if (callbacks)
                     foreach (GameObject x in all)
-                        foreach (Component c in x.comps.ToArray())
-                        {
-                            if (c.enabledCalled) { c.enabledCalled = false; Call(c, "OnDisable"); }
-                            if (c.awoken) Call(c, "OnDestroy");
-                        }
+                        foreach (Component c in x.comps.ToArray()) Farewell(c);
                 g.transform.parentT?.children.Remove(g.transform);
                 foreach (GameObject x in all)
                 {
@@ -211,16 +207,18 @@ namespace UnityEngine
             }
             else if (o is Component c && !(o is Transform))
             {
-                if (callbacks)
-                {
-                    if (c.enabledCalled) { c.enabledCalled = false; Call(c, "OnDisable"); }
-                    if (c.awoken) Call(c, "OnDestroy");
-                }
+                if (callbacks) Farewell(c);
                 c.destroyed = true;
                 c.go.comps.Remove(c);
                 comps.Remove(c);
             }
             else if (!(o is Component)) o.destroyed = true;
+        }
+
+        static void Farewell(Component c)
+        {
+            if (c.enabledCalled) { c.enabledCalled = false; Call(c, "OnDisable"); }
+            if (c.awoken) Call(c, "OnDestroy");
         }
 
         static void Subtree(GameObject g, List<GameObject> all)

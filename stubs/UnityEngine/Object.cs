@@ -60,12 +60,6 @@ namespace UnityEngine
         {
             if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.go;
-            if ((object)srcGo == null)
-            {
-                var copy = (Object)CloneData(original, true, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-                copy.objName = original.objName + "(Clone)";
-                return (T)copy;
-            }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component, Component)>();
             GameObject clone;
