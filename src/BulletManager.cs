@@ -15,22 +15,14 @@ public class BulletManager : MonoBehaviour
 
     public void EmitingBullets()
     {
-        GameObject car = GameObject.FindGameObjectWithTag(GamePoorManager.TAG_PLAYER);
-        if (car == null)
-        {
-            return;
-        }
-        Vector3 carPos = car.transform.position;
+        Vector3 carPos = GameObject.FindGameObjectWithTag(GamePoorManager.TAG_PLAYER).transform.position;
         Transform bulletTrans = GamePoorManager._instance.GetBulletFromPoor();   //从池里取一颗子弹
         bulletTrans.position = carPos;
         Bullet bullet = bulletTrans.GetComponent<Bullet>();
         // The damage is the upgrade value rounded to a whole number, e.g. 1.4 gives 1, 1.6 gives 2.
         int damage = (int)System.Math.Round(GamePoorManager._instance.BulletDamage);
         bullet.SetBulletInfo(new BulletInfo(this, damage, carPos.x));
-        if (!BulletsPool.bulletsPoolInstance.aLiveBullets.Contains(bullet))
-        {
-            BulletsPool.bulletsPoolInstance.aLiveBullets.Add(bullet);
-        }
+        BulletsPool.bulletsPoolInstance.aLiveBullets.Add(bullet);
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -40,20 +39,6 @@ public static class Kit
     public static T Add<T>(GameObject go) where T : Component
     {
         return go.AddComponent<T>();
-    }
-
-    /// <summary>Sets a field or property by name, public or not, as the inspector would.</summary>
-    public static void Set(object target, string member, object value)
-    {
-        const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(member, all | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return; }
-            PropertyInfo p = t.GetProperty(member, all | BindingFlags.DeclaredOnly);
-            if (p != null && p.CanWrite) { p.SetValue(target, value); return; }
-        }
-        throw new MissingMemberException(target.GetType().Name, member);
     }
 
     /// <summary>A disabled TweenPosition between from and to (enabled tweens would play forward at once).</summary>

@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear = 1, OutQuad = 3 }
+    public enum Ease { Linear, OutQuad }
 
     public abstract class Tween
     {

@@ -7,73 +7,55 @@ public class EventDelegate
 {
     public delegate void Callback();
 
-    private readonly Callback mCallback;
+    readonly Callback call;
 
-    public EventDelegate(Callback call) { mCallback = call; }
+    public EventDelegate(Callback call) { this.call = call; }
 
-    public bool Execute()
-    {
-        if (mCallback == null) return false;
-        mCallback();
-        return true;
-    }
-
-    /// <summary>Runs every delegate of the list in order (the list may grow while it runs).</summary>
+    /// <summary>Runs each callback of the list in turn.</summary>
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
-        for (int i = 0; i < list.Count; i++)
-        {
-            if (list[i] != null) list[i].Execute();
-        }
+        for (int i = 0; i < list.Count; i++) list[i]?.call?.Invoke();
     }
 }
 
 public class UIButtonColor : MonoBehaviour
 {
-    public enum State { Normal, Disabled = 3 }
+    public enum State { Normal, Disabled }
 
-    protected State mState = State.Normal;
-
-    public State state { get { return mState; } }
+    public State state { get; private set; }
 
     /// <summary>Records the state; there is no colour fade to play.</summary>
-    public virtual void SetState(State state, bool instant) { mState = state; }
+    public virtual void SetState(State state, bool instant) { this.state = state; }
 }
 
 public class UIButton : UIButtonColor
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    public string disabledSprite;
 
-    protected string mNormalSprite;
+    string sprite;
 
-    /// <summary>The sprite shown in the Normal state; set at once on a UISprite of this object while Normal.</summary>
+    /// <summary>The sprite shown in the Normal state, put on this object's UISprite while Normal.</summary>
     public string normalSprite
     {
-        get { return mNormalSprite; }
-        set
-        {
-            mNormalSprite = value;
-            if (mState == State.Normal) SetSprite(value);
-        }
+        get { return sprite; }
+        set { sprite = value; if (state == State.Normal) ShowSprite(); }
     }
 
-    public override void SetState(State state, bool immediate)
+    public override void SetState(State state, bool instant)
     {
-        base.SetState(state, immediate);
-        if (state == State.Normal) SetSprite(mNormalSprite);
-        else if (state == State.Disabled) SetSprite(disabledSprite);
+        base.SetState(state, instant);
+        if (state == State.Normal) ShowSprite();
     }
 
-    private void SetSprite(string sp)
+    void ShowSprite()
     {
-        UISprite sprite = GetComponent<UISprite>();
-        if (sprite != null && !string.IsNullOrEmpty(sp)) sprite.spriteName = sp;
+        UISprite ui = GetComponent<UISprite>();
+        if (ui != null && !string.IsNullOrEmpty(sprite)) ui.spriteName = sprite;
     }
 
     // A click reaches the button as SendMessage("OnClick"); a disabled button ignores it.
-    private void OnClick()
+    void OnClick()
     {
         if (enabled) EventDelegate.Execute(onClick);
     }
@@ -81,46 +63,31 @@ public class UIButton : UIButtonColor
 
 public class UIWidget : MonoBehaviour
 {
-    protected Color mColor = Color.white;
-    protected int mWidth = 100;
-    protected int mHeight = 100;
-    protected int mDepth = 0;
-
-    public Color color { get { return mColor; } set { mColor = value; } }
-    public int width { get { return mWidth; } set { mWidth = value; } }
-    public int height { get { return mHeight; } set { mHeight = value; } }
-    public int depth { get { return mDepth; } set { mDepth = value; } }
-    public virtual Material material { get { return null; } set { } }
+    public Color color { get; set; } = Color.white;
+    public int width { get; set; }
+    public int height { get; set; }
+    public int depth { get; set; }
+    public Material material { get; set; }
 }
 
 public class UILabel : UIWidget
 {
-    protected string mText = "";
+    string shown = "";
 
-    public string text { get { return mText; } set { mText = value ?? ""; } }
+    public string text { get { return shown; } set { shown = value ?? ""; } }
 }
 
-public class UIBasicSprite : UIWidget
+public class UISprite : UIWidget
 {
-    protected float mFillAmount = 1f;
+    float fill = 1f;
 
-    public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
+    public string spriteName { get; set; }
+    public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 }
 
-public class UISprite : UIBasicSprite
+public class UITexture : UIWidget
 {
-    protected string mSpriteName;
-
-    public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
-}
-
-public class UITexture : UIBasicSprite
-{
-    protected Material mMat;
-    protected Texture mTexture;
-
-    public override Material material { get { return mMat; } set { mMat = value; } }
-    public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
+    public Texture mainTexture { get; set; }
 }
 
 /// <summary>
@@ -134,34 +101,31 @@ public class TweenPosition : MonoBehaviour
     public Vector3 to;
     public float duration = 1f;
 
-    protected float mFactor = 0f;
-    protected int mDirection = 1;
-
     /// <summary>1 while playing (or last played) forward, -1 in reverse.</summary>
-    public int direction { get { return mDirection; } }
-    public float tweenFactor { get { return mFactor; } }
+    public int direction { get; private set; } = 1;
+    public float tweenFactor { get; private set; }
 
     public void PlayForward() { Play(1); }
     public void PlayReverse() { Play(-1); }
 
-    private void Play(int dir)
+    void Play(int dir)
     {
-        mDirection = dir;
-        if (!enabled) enabled = true;
+        direction = dir;
+        enabled = true;
         Sample();
     }
 
-    private void Update()
+    void Update()
     {
         float step = duration > 0f ? Time.unscaledDeltaTime / duration : 1f;
-        mFactor = Mathf.Clamp01(mFactor + step * mDirection);
+        tweenFactor = Mathf.Clamp01(tweenFactor + step * direction);
         Sample();
-        if ((mDirection > 0 && mFactor >= 1f) || (mDirection < 0 && mFactor <= 0f)) enabled = false;
+        if (tweenFactor == (direction > 0 ? 1f : 0f)) enabled = false;
     }
 
-    private void Sample()
+    void Sample()
     {
-        transform.localPosition = Vector3.Lerp(from, to, mFactor);
+        transform.localPosition = Vector3.Lerp(from, to, tweenFactor);
     }
 }
 
@@ -175,60 +139,47 @@ public class UIScrollView : MonoBehaviour
     /// <summary>Stand-in extra for the host: one whole drag (start, move by delta, finish).</summary>
     public void Drag(Vector3 delta)
     {
-        if (onDragStarted != null) onDragStarted();
+        onDragStarted?.Invoke();
         transform.localPosition += delta;
-        if (onDragFinished != null) onDragFinished();
+        onDragFinished?.Invoke();
     }
 }
 
 /// <summary>
-/// Checkbox. Before its Start, value only records the state (and startsActive); Start applies
-/// startsActive and runs onChange; after that every change of value runs onChange. A click flips it.
+/// Checkbox. Until its Start, value holds startsActive and nothing is reported; Start reports
+/// startsActive through onChange; after that each change of value is reported. A click flips it.
 /// </summary>
 public class UIToggle : MonoBehaviour
 {
-    public static UIToggle current;
-
     public bool startsActive;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    private bool mIsActive = true;
-    private bool mStarted;
+    bool started;
+    bool on;
 
     public bool value
     {
-        get { return mStarted ? mIsActive : startsActive; }
-        set { Set(value); }
-    }
-
-    private void Start()
-    {
-        if (mStarted) return;
-        mIsActive = !startsActive;
-        mStarted = true;
-        Set(startsActive);
-    }
-
-    private void Set(bool state)
-    {
-        if (!mStarted)
+        get { return started ? on : startsActive; }
+        set
         {
-            mIsActive = state;
-            startsActive = state;
-        }
-        else if (mIsActive != state)
-        {
-            mIsActive = state;
-            if (current == null)
-            {
-                current = this;
-                EventDelegate.Execute(onChange);
-                current = null;
-            }
+            if (!started) startsActive = value;
+            else if (on != value) Report(value);
         }
     }
 
-    private void OnClick()
+    void Start()
+    {
+        started = true;
+        Report(startsActive);
+    }
+
+    void Report(bool state)
+    {
+        on = state;
+        EventDelegate.Execute(onChange);
+    }
+
+    void OnClick()
     {
         if (enabled) value = !value;
     }
@@ -236,9 +187,9 @@ public class UIToggle : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
-    protected float mValue = 1f;
+    float shown = 1f;
 
-    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+    public float value { get { return shown; } set { shown = Mathf.Clamp01(value); } }
 }
 
 public class UIEventListener : MonoBehaviour
@@ -247,9 +198,9 @@ public class UIEventListener : MonoBehaviour
 
     public VoidDelegate onClick;
 
-    private void OnClick()
+    void OnClick()
     {
-        if (onClick != null) onClick(gameObject);
+        onClick?.Invoke(gameObject);
     }
 
     /// <summary>The listener on go, added if it has none.</summary>

@@ -20,7 +20,7 @@ namespace PathologicalGames
             {
                 SpawnPool pool;
                 if (!pools.TryGetValue(key, out pool) || pool == null)
-                    throw new KeyNotFoundException("A SpawnPool with the name '" + key + "' not found.");
+                    throw new KeyNotFoundException("no pool named " + key);
                 return pool;
             }
         }

@@ -5,9 +5,7 @@ namespace Spine.Unity
 {
     public class SkeletonAnimation : MonoBehaviour
     {
-        protected string _animationName;
-
         /// <summary>The looping animation on track 0 (recorded only; nothing is drawn).</summary>
-        public string AnimationName { get { return _animationName; } set { _animationName = value; } }
+        public string AnimationName { get; set; }
     }
 }

@@ -4,9 +4,9 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+    public enum RuntimePlatform { WindowsEditor, WindowsPlayer, Android, IPhonePlayer }
 
-    public enum SystemLanguage { English = 10 }
+    public enum SystemLanguage { English }
 
     public class Application
     {

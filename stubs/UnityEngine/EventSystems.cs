@@ -17,7 +17,7 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
     }
 
-    public enum EventTriggerType { PointerClick = 4, Drag = 5, BeginDrag = 13 }
+    public enum EventTriggerType { PointerClick, BeginDrag, Drag }
 
     public class EventTrigger : MonoBehaviour
     {

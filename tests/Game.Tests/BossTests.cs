@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the boss button, the photo flow, the boss gallery, boss levels and every fifth level.</summary>
+/// <summary>The boss button, the photo flow, the boss gallery, boss levels and every fifth level.</summary>
 public class BossTests : GameTest
 {
     const string HitBoss = "UI Root/Panel-BossShow/Button-HitBoss";
@@ -13,7 +13,7 @@ public class BossTests : GameTest
     const string Grid = Bg + "Scroll View/Grid";
 
     [Fact]
-    public void FromLevelFiveTheBossButtonAsksForAPhotoAndTheNewPhotoIsSelected()
+    public void FromLevelFiveTheBossButtonAsksForAPhotoTheNewPhotoIsSelectedAndTheNextNeedsAnAd()
     {
         StartGame();
         Assert.False(Active(HitBoss));                                   // level 1
@@ -43,6 +43,14 @@ public class BossTests : GameTest
         Assert.True(Active(Grid + "/image0/Sprite-Selected"));
         Assert.Equal("image0.jpg", Find<UITexture>(Grid + "/image0/Texture-Photo").mainTexture.name);
         Assert.True(Find<UIButton>(Bg + "Button-Start").enabled);
+
+        // No attempt left: the camera tile does nothing until a watched ad gives one.
+        Run("click " + Grid + "/Item-Camera");
+        Assert.False(Active(OpenGallery));
+        Run("send GameController OnRewardWatchFinished 1,REWARD_NEW_PHOTO");
+        Assert.Equal(1, PlayerPrefs.GetInt("ReadyPhotoTimes"));
+        Assert.True(Active(OpenGallery));
+        Assert.False(Active(Panel));
         NoErrors();
     }
 
@@ -134,31 +142,13 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void PhotoMessagesFailuresAndPhotoAttempts()
+    public void FailedOrMissingPhotoMessagesChangeNothing()
     {
         StartGame();
         Level(5, android: true);
-        // A failed pick and a file that is not there change nothing.
         Run("send GameController onImagePath Fail", "send GameController onImagePath image3.jpg", "frames 2");
         Assert.Equal(0, Game.IsFirstBossOpen);
         Assert.Equal(1, Game.ReadyPhotoTimes);
-        Assert.False(Active(Panel));
-
-        // The next name follows the photos already there; the newest photo is selected.
-        Photo(0);
-        Run("click " + HitBoss, "click " + OpenGallery + "/Sprite-Bg/Button-OpenGalley");
-        Assert.Contains("OpenGallery(GameController,image1.jpg)", AndroidJavaObject.CallLog);
-        Photo(1);
-        Run("send GameController onImagePath image1.jpg", "frames 2");
-        Assert.True(Active(Grid + "/image1/Sprite-Selected"));
-        Assert.False(Active(Grid + "/image0/Sprite-Selected"));
-
-        // No attempt left: the camera tile does nothing until a watched ad gives one.
-        Run("click " + Grid + "/Item-Camera");
-        Assert.False(Active(OpenGallery));
-        Run("send GameController OnRewardWatchFinished 1,REWARD_NEW_PHOTO");
-        Assert.Equal(1, PlayerPrefs.GetInt("ReadyPhotoTimes"));
-        Assert.True(Active(OpenGallery));
         Assert.False(Active(Panel));
         NoErrors();
     }

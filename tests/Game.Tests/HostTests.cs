@@ -198,7 +198,7 @@ public class HostTests : GameTest
     }
 
     [Fact]
-    public void QuitAndRestartKeepUpgradesCarsAndLanguage()
+    public void QuitAndRestartKeepCoinsLevelUpgradesCarsAndLanguage()
     {
         StartGame();
         Game.AddCoin(190);   // 200 coins
@@ -208,8 +208,12 @@ public class HostTests : GameTest
         Run("click " + Upper + "Button-Setting", "click " + Upper + "Button-Language",
             "click UI Root/Panel-LanguageSetting/Dialog-LanguageSetting/Grid/Button-FR");
         LocalizationManager.CurrentLanguage = "English";   // a new process starts without it
+        Game.AddLvIndex();
+        int coins = Game.PlayerCoinNumber;
 
         Restart();
+        Assert.Equal(coins, Game.PlayerCoinNumber);
+        Assert.Equal(2, Game.CurrentLevelIndex);
         Assert.Equal(4, Game.BulletNumberPerSecond);
         Assert.Equal(2, Game.SpeedUpCoser);
         Assert.Equal("4", Find<LocalizationParamsManager>("UI Root/Panel-Upgrade/Sprite-BottomBg/Container-SpeedUp/Label-FireSpeedNumber").GetParameterValue("fire"));
