@@ -35,6 +35,7 @@ public class Commands
         {
             case "frames": EngineLoop.Frames(Int(words[1])); break;
             case "seed": UnityEngine.Random.InitState(Int(words[1])); break;   // host extra: repeatable stones
+            case "ads": AndroidJavaObject.AdsLoaded = words[1] == "ready"; break;   // the Android side: ads loaded or none
             case "press":
             case "move": Touch(true, words[1], words[2]); break;
             case "release": Touch(false, null, null); break;

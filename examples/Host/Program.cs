@@ -11,6 +11,12 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        // --android: run as Android, so the game's calls go out to the (stand-in) Android side
+        if (args.Length > 0 && args[0] == "--android")
+        {
+            Application.platform = RuntimePlatform.Android;
+            args = args[1..];
+        }
         Scenes.Register();
         SceneManager.LoadScene(0);
         int frames = Commands.RunUntilMenu();

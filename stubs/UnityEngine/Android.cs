@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine (not the real engine): Android Java bridge that only records the calls.
+// Stand-in for Unity's UnityEngine (not the real engine): Android Java bridge that records and prints the calls.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,18 +8,25 @@ namespace UnityEngine
     {
         /// <summary>Stand-in only: one entry "method(arg1,arg2)" per Call / Call&lt;T&gt;.</summary>
         public static readonly List<string> CallLog = new List<string>();
+        /// <summary>Stand-in only: what the is…Loaded ad queries answer (the host's `ads` command).</summary>
+        public static bool AdsLoaded;
         readonly string className;
 
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
-        static void Record(string methodName, object[] args) =>
-            CallLog.Add(methodName + "(" + string.Join(",", (args ?? new object[0]).Select(a => a?.ToString() ?? "null")) + ")");
+        static void Record(string methodName, object[] args)
+        {
+            string call = methodName + "(" + string.Join(",", (args ?? new object[0]).Select(a => a?.ToString() ?? "null")) + ")";
+            CallLog.Add(call);
+            Debug.Log("Android: " + call);
+        }
 
         public void Call(string methodName, params object[] args) => Record(methodName, args);
-        /// <summary>Answers default(T) ("" for string).</summary>
+        /// <summary>Answers AdsLoaded to is…Loaded, else default(T) ("" for string).</summary>
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
             Record(methodName, args);
+            if (methodName.StartsWith("is") && methodName.EndsWith("Loaded")) return (ReturnType)(object)AdsLoaded;
             return typeof(ReturnType) == typeof(string) ? (ReturnType)(object)"" : default;
         }
         /// <summary>A new recording object for AndroidJavaObject fields; default otherwise.</summary>

@@ -67,6 +67,7 @@ namespace UnityEngine
             Input.SetMouse(false, Vector3.zero);
             Input.BeginFrame();
             AndroidJavaObject.CallLog.Clear();
+            AndroidJavaObject.AdsLoaded = false;
             Physics2D.autoSimulation = true;
             Debug.unityLogger.logEnabled = true;
             Exceptions.Clear();
