@@ -42,6 +42,7 @@ public class BattleManager : MonoBehaviour
     private int sendExpNumber;          //已放出的经验
     private int aliveStoneNumber;       //场上石头数量
     private int fieldExpNumber;         //场上未打碎的经验
+    private bool instiShowing;          //插屏播放中
 
     private void Awake()
     {
@@ -57,6 +58,8 @@ public class BattleManager : MonoBehaviour
     {
         // The pools register themselves in their Awake.
         GamePoorManager._instance.InitPool();
+        //插屏关闭的回调
+        NativePlantformCallHelper._instance.mInstitialAdCloseEvent += InstitialAdClosed;
         // The menu comes in after every panel's Start: BattleUpgradePanelController takes its
         // tween there, and UpgradeGuideManager and BossShowPanel hide their guides there.
         Invoke("ShowMenu", 0f);
@@ -112,11 +115,20 @@ public class BattleManager : MonoBehaviour
                 }
                 break;
             case EGameState.PlayInsti:
-                if (GamePoorManager._instance.CanShowInstitialAd())
+                // While the interstitial shows, InstitialAdClosed turns the state to battle.
+                if (instiShowing)
+                {
+                    break;
+                }
+                if (GamePoorManager._instance.CanShowInstitialAd() && NativePlantformCallHelper._instance.isInstatialAdLoaded(NativePlantformCallHelper.INSTITIAL_WIN))
                 {
                     NativePlantformCallHelper._instance.CallShowInstatialAd(NativePlantformCallHelper.INSTITIAL_WIN);
+                    instiShowing = true;
                 }
-                GameState = EGameState.GameBattle;
+                else
+                {
+                    GameState = EGameState.GameBattle;
+                }
                 break;
             case EGameState.GameBattle:
                 stoneManager.OnUpdate();
@@ -423,6 +435,16 @@ public class BattleManager : MonoBehaviour
     public void HidenRunPanel()
     {
         mainRunPanelUIController.MoveOut();
+    }
+
+    /*--------------回调----------------------*/
+    private void InstitialAdClosed(string msg)
+    {
+        if (instiShowing)
+        {
+            instiShowing = false;
+            GameState = EGameState.GameBattle;
+        }
     }
 
     public EGameState GameState { get => gameState; set => gameState = value; }

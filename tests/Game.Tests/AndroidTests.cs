@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +8,14 @@ public class AndroidTests : GameTest
     const string Guide = "UI Root/Panel-Guide/Panel-Guide";
 
     static BattleManager Battle => Find<BattleManager>("BattleController");
+    static bool StonesIn => GameObject.FindGameObjectsWithTag("Stone").Length > 0;
+
+    /// <summary>The interstitial is allowed: more plays than gap_counter, the last ad ten minutes ago.</summary>
+    static void InterstitialAllowed()
+    {
+        Game.CurrentPlayCounter = 4;
+        PlayerPrefs.SetString("GapTimer", (DateTime.Now.Ticks / 10000000 - 600).ToString());
+    }
 
     void StartAsAndroid(string ads)
     {
@@ -28,6 +37,31 @@ public class AndroidTests : GameTest
         Run("send GameController OnRewardWatchFinished 1,REWARD_REVIVAL");
         Assert.Equal(EGameState.GameBattle, Battle.GameState);
         Assert.Equal(1, Battle.RevivalTime);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AfterTheFifthGuideAReadyAllowedInterstitialHoldsTheStonesUntilItCloses_ElseBattleGoesOn()
+    {
+        StartAsAndroid("ready");
+        for (int i = 1; i < 5; i++) Game.AddLvIndex();
+        InterstitialAllowed();
+        Run("press 375 300", "release", "click " + Guide + "Five/Button-Guide", "frames 60");
+        Assert.Contains("showInstitialAd(INSTITIAL_WIN)", AndroidJavaObject.CallLog);
+        Assert.Equal(EGameState.PlayInsti, Battle.GameState);
+        Assert.False(StonesIn);
+        Run("send GameController OnInstitialAdClosed INSTITIAL_WIN", "frames 60");
+        Assert.Equal(EGameState.GameBattle, Battle.GameState);
+        Assert.True(StonesIn);
+
+        // No interstitial loaded: the same guide leads straight to battle.
+        Run("ads none", "scene main02");
+        Commands.RunUntilMenu();
+        InterstitialAllowed();
+        Run("press 375 300", "release", "click " + Guide + "Five/Button-Guide", "frames 60");
+        Assert.Equal(EGameState.GameBattle, Battle.GameState);
+        Assert.True(StonesIn);
+        Assert.Single(AndroidJavaObject.CallLog, "showInstitialAd(INSTITIAL_WIN)");   // only the first time's
         NoErrors();
     }
 }
