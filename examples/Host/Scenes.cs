@@ -650,13 +650,15 @@ public static class Scenes
         AddButton(panel, "Sprite-PanelBg/Button-Close");
         AddButton(panel, "Sprite-PanelBg/Button-Start", "START", true);
         AddButton(panel, "Sprite-PanelBg/Button-Garbegr").normalSprite = "ui_hitboss_gc_1";
-        GameObject toggle = Node(panel, "Sprite-PanelBg/Trogger-UseBall");
-        Add<UISprite>(toggle).spriteName = "toggle";
-        Add<UIToggle>(toggle);
         // The list makes the photo tiles and the camera and reward tiles from the gallery item prefab.
         GameObject grid = Node(panel, "Sprite-PanelBg/Scroll View/Grid");
         var select = Add<BossSelectPanel>(panel);
         select.galleryListContro = Add<GalleryListController>(grid);
+        // Made after the panel, whose Start hides it: the toggle starts when the panel is first shown,
+        // with the saved choice that FlushPanel puts in startsActive.
+        GameObject toggle = Node(panel, "Sprite-PanelBg/Trogger-UseBall");
+        Add<UISprite>(toggle).spriteName = "toggle";
+        Add<UIToggle>(toggle);
         return select;
     }
 }

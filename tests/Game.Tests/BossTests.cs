@@ -134,6 +134,22 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void ABossChoiceSavedOnSurvivesTheReloadToTheNextFifthLevel()
+    {
+        Photo(0);
+        OpenBossPanel(9);
+        Run("click " + Grid + "/image0", "click " + Bg + "Button-Close");
+        Tap(2);
+        PlayToWin(GameObject.FindGameObjectWithTag("BattleController").GetComponent<BattleManager>());
+        Run("release", "mousedown ContinueInput");
+        Commands.RunUntilMenu();
+        Tap(1);
+        Assert.Equal(10, Game.CurrentLevelIndex);
+        Assert.Equal(ELevelType.BossAndTrmp, Game.CurrentLevelType);
+        NoErrors();
+    }
+
+    [Fact]
     public void PhotoMessagesFailuresAndPhotoAttempts()
     {
         StartGame();
@@ -195,6 +211,7 @@ public class BossTests : GameTest
         Tap(1);
         Assert.Equal(ELevelType.Trump, Game.CurrentLevelType);
         Assert.Null(Game.CurrentSelectedBossTexure);
+        Assert.True(Game.IsCheckedBoss);                                  // the saved choice is still on
 
         Level(6);                                                         // not a fifth level
         Tap(2);
