@@ -170,8 +170,10 @@ public class Commands
     {
         var parts = new List<string> { new string(' ', 2 * depth) + t.name };
         if (!t.gameObject.activeSelf) parts.Add("[off]");
-        if (t.GetComponent<Renderer>() != null && !InUi(t) || t.GetComponent<UIBase>() != null)   // a uGUI panel: screen px
+        if (!InUi(t))   // world units; uGUI: screen px
             parts.Add("pos=(" + t.position.x.ToString("0.00", CultureInfo.InvariantCulture) + "," + t.position.y.ToString("0.00", CultureInfo.InvariantCulture) + ")");
+        float z = t.localRotation.eulerAngles.z;
+        if (z != 0) parts.Add("rot=" + z.ToString("0.0", CultureInfo.InvariantCulture));
         foreach (Component c in t.GetComponents<Component>()) Describe(c, parts);
         output.WriteLine(string.Join("  ", parts));
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1);
@@ -199,6 +201,7 @@ public class Commands
             case UIToggle toggle: parts.Add("toggle=" + (toggle.value ? "on" : "off")); break;
             case UIProgressBar bar: parts.Add("progress=" + bar.value.ToString("0.00", CultureInfo.InvariantCulture)); break;
             case SpriteRenderer renderer: if (renderer.sprite != null) parts.Add("sprite=" + renderer.sprite.name); break;
+            case MeshRenderer mesh: if (mesh.material.mainTexture != null) parts.Add("texture=" + mesh.material.mainTexture.name); break;
             case UnityEngine.UI.Text text: parts.Add("text=\"" + text.text + "\""); break;
             case SkeletonAnimation skeleton: parts.Add("anim=" + skeleton.AnimationName); break;
             case LocalizationParamsManager lpm:
