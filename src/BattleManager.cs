@@ -216,6 +216,12 @@ public class BattleManager : MonoBehaviour
         GamePoorManager gamePoorManager = GamePoorManager._instance;
         EStoneType stoneType = gamePoorManager.GetStoneType();
         bool isBoss = stoneType == EStoneType.Boss;
+        // The chosen photo of a BossAndTrmp level has loaded (a coroutine after GameStartState) by
+        // the press that starts the battle; it goes on the boss prefabs before the first stone.
+        if (sendExpNumber == 0 && gamePoorManager.CurrentLevelType == ELevelType.BossAndTrmp)
+        {
+            battleSkinManager.ChangeBossStoneSkin(gamePoorManager.CurrentSelectedBossTexure);
+        }
 
         // The exp roll picks the size; the stone is worth its size's exp in small stones.
         int exp = UnityEngine.Random.Range(currentLevelModel.MinExpBall, currentLevelModel.MaxExpBall + 1);

@@ -1428,7 +1428,7 @@ public class GamePoorManager : MonoBehaviour {
     /// </summary>
     public EStoneType GetStoneType()
     {
-        if(currentLevelType == ELevelType.Boss)
+        if(currentLevelType == ELevelType.Boss || currentLevelType == ELevelType.BossAndTrmp)
         {
             return EStoneType.Boss;
         }else if(currentLevelIndex % 5 == 0)

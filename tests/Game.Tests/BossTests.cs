@@ -115,9 +115,10 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void EveryFifthLevelIsATrumpLevelOrUsesTheChosenPhoto()
+    public void EveryFifthLevelIsATrumpLevelOrHasTheChosenPhotoOnItsBossStones()
     {
         StartGame();
+        Run("seed 1");
         Level(10);
         Tap(2);
         Assert.Equal(ELevelType.Trump, Game.CurrentLevelType);
@@ -128,8 +129,22 @@ public class BossTests : GameTest
         Run("click " + Grid + "/image0", "click " + Bg + "Button-Close");   // the photo, boss use on
         Tap(2);
         Assert.Equal(ELevelType.BossAndTrmp, Game.CurrentLevelType);
-        Assert.Equal("image0.jpg", Game.CurrentSelectedBossTexure.name);
-        AssertTrumpStones();
+        var battle = GameObject.FindGameObjectWithTag("BattleController").GetComponent<BattleManager>();
+        float maxNormalHp = battle.CurrentLevelModel.MaxHpY * Game.GetHurtDamagePerSecond() * Game.MultiDiffcult;
+        Stone[] before = LiveStones();
+        Assert.All(before, s => Assert.True(s.StoneModel.InitHp <= maxNormalHp));   // no boss HP multiplier
+
+        // Fire under the largest stone until it splits: its halves carry the photo too.
+        Stone parent = before.OrderBy(s => s.StoneModel.SizeType).Last();
+        for (int n = 0; n < 3000 && parent; n++) Run("move " + (int)((parent.transform.position.x / 7.5f + 0.5f) * 750) + " 300");
+        Assert.Contains(LiveStones(), s => s.StoneModel.SizeType == parent.StoneModel.SizeType - 1 && !before.Contains(s));
+        foreach (Stone stone in LiveStones())
+        {
+            Assert.Equal(EStoneType.Boss, stone.StoneModel.StoneType);
+            Assert.Equal("image0.jpg", stone.transform.Find("Spin-Face").GetComponent<MeshRenderer>().material.mainTexture.name);
+        }
+        Run("show Stone");
+        Assert.Contains("texture=image0.jpg", Output.ToString());
         NoErrors();
     }
 
