@@ -20,6 +20,7 @@ public class GalleryItemContro : MonoBehaviour
     private UITexture photoTexture;
 
     public GalleryItemModel ItemModel { get => itemModel; }
+    public string ImageName { get => imageName; }
 
     /// <summary>
     /// Set by the list right after the tile is made; imageName is null for the camera and reward
@@ -122,6 +123,17 @@ public class GalleryItemContro : MonoBehaviour
         }
         Debug.Log("删除照片: " + imageName);
         listController.OnItemDeleted(this);
+    }
+
+    /// <summary>
+    /// After an earlier photo was deleted this one moves down to the free name (image2.jpg to
+    /// image1.jpg), file and tile.
+    /// </summary>
+    public void MoveToName(string newName)
+    {
+        File.Move(Application.persistentDataPath + "/" + imageName, Application.persistentDataPath + "/" + newName);
+        imageName = newName;
+        name = Path.GetFileNameWithoutExtension(newName);
     }
 
     private bool IsPhoto()

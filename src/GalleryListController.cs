@@ -92,12 +92,22 @@ public class GalleryListController : MonoBehaviour
     }
 
     /// <summary>
-    /// After one photo is deleted the list leaves delete mode.
+    /// After one photo is deleted the later photos move down one name each, so the photos stay
+    /// image0 … image&lt;n-1&gt;: OpenCameraPanel names the next photo by their count, and the saved
+    /// boss index loads image&lt;index&gt;.jpg. Then the list leaves delete mode.
     /// </summary>
     public void OnItemDeleted(GalleryItemContro item)
     {
+        int index = items.IndexOf(item);
         items.Remove(item);
         DestroyItem(item);
+        string freeName = item.ImageName;
+        for (int i = index; i < items.Count && items[i].ImageName != null; i++)
+        {
+            string oldName = items[i].ImageName;
+            items[i].MoveToName(freeName);
+            freeName = oldName;
+        }
         ResetGarbegeClick();
         UpdateGrid();
         bossSelectPanel.DeleteFinished();

@@ -59,8 +59,7 @@ public class OpenCameraPanel : MonoBehaviour {
 
     /// <summary>
     /// Names follow the count of jpg files under persistentDataPath, including subfolders, e.g. 3
-    /// existing files gives "image3.jpg". A deleted file may make a later name match an existing
-    /// one.
+    /// existing files gives "image3.jpg".
     /// </summary>
     public string GetNextFileName()
     {

@@ -47,7 +47,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void TheBossPanelSelectsTogglesAndDeletesPhotos()
+    public void TheBossPanelSelectsTogglesAndSwitchesDeleteMode()
     {
         Photo(0); Photo(1);
         OpenBossPanel();
@@ -76,12 +76,28 @@ public class BossTests : GameTest
         Run("click " + Bg + "Button-Garbegr");                           // and out again
         Assert.Equal("ui_hitboss_gc_1", Find<UISprite>(Bg + "Button-Garbegr").spriteName);
         Assert.False(Active(Grid + "/image0/Sprite-Delete"));
+        NoErrors();
+    }
 
+    [Fact]
+    public void ADeleteMovesTheLaterPhotosDownSoTheNextNameIsNewAndTheRestPlays()
+    {
+        Photo(0);
+        System.IO.File.WriteAllBytes(Path.Combine(DataPath, "image1.jpg"), new byte[] { 7 });
+        StartGame();
+        Application.platform = RuntimePlatform.Android;
+        OpenBossPanel(10);
         Run("click " + Bg + "Button-Garbegr", "click " + Grid + "/image0", "frames 1");
-        Assert.False(System.IO.File.Exists(Path.Combine(DataPath, "image0.jpg")));
-        Assert.True(System.IO.File.Exists(Path.Combine(DataPath, "image1.jpg")));
-        Assert.Equal(new[] { "image1", "Item-Camera", "Item-Reward" }, Tiles());
+        Assert.Equal(new byte[] { 7 }, System.IO.File.ReadAllBytes(Path.Combine(DataPath, "image0.jpg")));
+        Assert.False(System.IO.File.Exists(Path.Combine(DataPath, "image1.jpg")));
+        Assert.Equal(new[] { "image0", "Item-Camera", "Item-Reward" }, Tiles());
         Assert.Equal("ui_hitboss_gc_1", Find<UISprite>(Bg + "Button-Garbegr").spriteName);
+
+        Run("click " + Grid + "/image0", "click " + Grid + "/Item-Camera", "click " + OpenGallery + "/Sprite-Bg/Button-OpenCamera");
+        Assert.Contains("OpenCamera(GameController,image1.jpg)", AndroidJavaObject.CallLog);
+        Tap(1);
+        Assert.Equal(ELevelType.BossAndTrmp, Game.CurrentLevelType);
+        Assert.Equal("image0.jpg", Game.CurrentSelectedBossTexure.name);
         NoErrors();
     }
 
