@@ -55,7 +55,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void TheBossPanelSelectsTogglesAndDeletesPhotos()
+    public void TheBossPanelSelectsTogglesAndSwitchesDeleteMode()
     {
         Photo(0); Photo(1);
         OpenBossPanel();
@@ -84,12 +84,28 @@ public class BossTests : GameTest
         Run("click " + Bg + "Button-Garbegr");                           // and out again
         Assert.Equal("ui_hitboss_gc_1", Find<UISprite>(Bg + "Button-Garbegr").spriteName);
         Assert.False(Active(Grid + "/image0/Sprite-Delete"));
+        NoErrors();
+    }
 
+    [Fact]
+    public void ADeleteMovesTheLaterPhotosDownSoTheNextNameIsNewAndTheRestPlays()
+    {
+        Photo(0);
+        System.IO.File.WriteAllBytes(Path.Combine(DataPath, "image1.jpg"), new byte[] { 7 });
+        StartGame();
+        Application.platform = RuntimePlatform.Android;
+        OpenBossPanel(10);
         Run("click " + Bg + "Button-Garbegr", "click " + Grid + "/image0", "frames 1");
-        Assert.False(System.IO.File.Exists(Path.Combine(DataPath, "image0.jpg")));
-        Assert.True(System.IO.File.Exists(Path.Combine(DataPath, "image1.jpg")));
-        Assert.Equal(new[] { "image1", "Item-Camera", "Item-Reward" }, Tiles());
+        Assert.Equal(new byte[] { 7 }, System.IO.File.ReadAllBytes(Path.Combine(DataPath, "image0.jpg")));
+        Assert.False(System.IO.File.Exists(Path.Combine(DataPath, "image1.jpg")));
+        Assert.Equal(new[] { "image0", "Item-Camera", "Item-Reward" }, Tiles());
         Assert.Equal("ui_hitboss_gc_1", Find<UISprite>(Bg + "Button-Garbegr").spriteName);
+
+        Run("click " + Grid + "/image0", "click " + Grid + "/Item-Camera", "click " + OpenGallery + "/Sprite-Bg/Button-OpenCamera");
+        Assert.Contains("OpenCamera(GameController,image1.jpg)", AndroidJavaObject.CallLog);
+        Tap(1);
+        Assert.Equal(ELevelType.BossAndTrmp, Game.CurrentLevelType);
+        Assert.Equal("image0.jpg", Game.CurrentSelectedBossTexure.name);
         NoErrors();
     }
 
@@ -123,9 +139,10 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void EveryFifthLevelIsATrumpLevelOrUsesTheChosenPhoto()
+    public void EveryFifthLevelIsATrumpLevelOrHasTheChosenPhotoOnItsBossStones()
     {
         StartGame();
+        Run("seed 1");
         Level(10);
         Tap(2);
         Assert.Equal(ELevelType.Trump, Game.CurrentLevelType);
@@ -136,8 +153,38 @@ public class BossTests : GameTest
         Run("click " + Grid + "/image0", "click " + Bg + "Button-Close");   // the photo, boss use on
         Tap(2);
         Assert.Equal(ELevelType.BossAndTrmp, Game.CurrentLevelType);
-        Assert.Equal("image0.jpg", Game.CurrentSelectedBossTexure.name);
-        AssertTrumpStones();
+        var battle = GameObject.FindGameObjectWithTag("BattleController").GetComponent<BattleManager>();
+        float maxNormalHp = battle.CurrentLevelModel.MaxHpY * Game.GetHurtDamagePerSecond() * Game.MultiDiffcult;
+        Stone[] before = LiveStones();
+        Assert.All(before, s => Assert.True(s.StoneModel.InitHp <= maxNormalHp));   // no boss HP multiplier
+
+        // Fire under the largest stone until it splits: its halves carry the photo too.
+        Stone parent = before.OrderBy(s => s.StoneModel.SizeType).Last();
+        for (int n = 0; n < 3000 && parent; n++) Run("move " + (int)((parent.transform.position.x / 7.5f + 0.5f) * 750) + " 300");
+        Assert.Contains(LiveStones(), s => s.StoneModel.SizeType == parent.StoneModel.SizeType - 1 && !before.Contains(s));
+        foreach (Stone stone in LiveStones())
+        {
+            Assert.Equal(EStoneType.Boss, stone.StoneModel.StoneType);
+            Assert.Equal("image0.jpg", stone.transform.Find("Spin-Face").GetComponent<MeshRenderer>().material.mainTexture.name);
+        }
+        Run("show Stone");
+        Assert.Contains("texture=image0.jpg", Output.ToString());
+        NoErrors();
+    }
+
+    [Fact]
+    public void ABossChoiceSavedOnSurvivesTheReloadToTheNextFifthLevel()
+    {
+        Photo(0);
+        OpenBossPanel(9);
+        Run("click " + Grid + "/image0", "click " + Bg + "Button-Close");
+        Tap(2);
+        PlayToWin(GameObject.FindGameObjectWithTag("BattleController").GetComponent<BattleManager>());
+        Run("release", "mousedown ContinueInput");
+        Commands.RunUntilMenu();
+        Tap(1);
+        Assert.Equal(10, Game.CurrentLevelIndex);
+        Assert.Equal(ELevelType.BossAndTrmp, Game.CurrentLevelType);
         NoErrors();
     }
 
@@ -185,6 +232,7 @@ public class BossTests : GameTest
         Tap(1);
         Assert.Equal(ELevelType.Trump, Game.CurrentLevelType);
         Assert.Null(Game.CurrentSelectedBossTexure);
+        Assert.True(Game.IsCheckedBoss);                                  // the saved choice is still on
 
         Level(6);                                                         // not a fifth level
         Tap(2);
