@@ -846,6 +846,7 @@ public class GamePoorManager : MonoBehaviour {
             coinPanelContro = GameObject.Find("UI Root/Panel-Coin").GetComponent<CoinPanelContro>();
         }
         coinPanelContro.UpdateCoin(playerCoinNumber);
+        if (UpdateCoin != null) UpdateCoin();
     }
     public void ReduceCoin(int Coin)
     {
@@ -858,6 +859,7 @@ public class GamePoorManager : MonoBehaviour {
             coinPanelContro = GameObject.Find("UI Root/Panel-Coin").GetComponent<CoinPanelContro>();
         }
         coinPanelContro.UpdateCoin(playerCoinNumber);
+        if (UpdateCoin != null) UpdateCoin();
     }
     /// <summary>
     /// Every finished level also counts as a play toward the interstitial ad gap.
@@ -970,6 +972,8 @@ public class GamePoorManager : MonoBehaviour {
         {
             DamageUpCoser += (int)(DamageUpCoser * 0.08f);
         }        
+        SaveBulletDamage();
+        SaveDamageUpCoser();
         AudioManager.Instance.PlayNormalSound("upgrade", 1);
         ClearMultiDiffcult();
     }
@@ -1213,9 +1217,9 @@ public class GamePoorManager : MonoBehaviour {
     {
         string time = PlayerPrefs.GetString("QuitTime", (DateTime.Now.Ticks / 10000000).ToString());                                                        //默认应该对数据做出赋值 不使用这种加载的方式
         durationMinutes = (int)((DateTime.Now.Ticks / 10000000 - long.Parse(time)) / 60);              //用当前时间时间戳 - 上次离开游戏的时间戳 / 60 得到的是其中的分钟值
-        // The quit time is refreshed only for short absences. After a longer absence the old stamp
-        // stays until SaveTime is called, so the offline reward is computed from it.
-        if (durationMinutes <= 1)
+        // The quit time is refreshed while no offline reward is due (under 20 minutes). After a longer
+        // absence the old stamp stays until the reward is collected, so the reward is computed from it.
+        if (durationMinutes < 20)
         {
             SaveTime();
         }
@@ -1525,6 +1529,7 @@ public class GamePoorManager : MonoBehaviour {
     private void OnApplicationQuit()
     {
         SaveAll();                          //做一次保存操作
+        SaveTime();
         ClearCurrentPlayCounter();          //连续播放强插次数重置
     }
     /// <summary>

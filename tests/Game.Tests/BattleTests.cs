@@ -294,4 +294,22 @@ public class BattleTests : GameTest
         Assert.False(In("UI Root/Panel-UnLockThem"));
         NoErrors();
     }
+
+    [Fact]
+    public void APaidDamageUpgradeOutlastsTheLevelsEnd()
+    {
+        PlayerPrefs.SetInt("bulletNumberPerSecond", 4);   // the damage tab is open
+        StartGame();
+        const string damage = "UI Root/Panel-Upgrade/Sprite-BottomBg/Container-DamageUp/";
+        Run("click UI Root/Panel-Upgrade/Button-Fire", "click " + damage + "Button-UpGrade");
+        Assert.Equal(("10%", "3"), (Label(damage + "Label-DamageNumber"), Label(damage + "Button-UpGrade/Label")));
+
+        Play();
+        Battle.IncreaseBreakNumber(20);                   // level 1 won, then continue
+        Run("mousedown ContinueInput");
+        Commands.RunUntilMenu();
+        Assert.Equal(2, Game.CurrentLevelIndex);
+        Assert.Equal(("10%", "3"), (Label(damage + "Label-DamageNumber"), Label(damage + "Button-UpGrade/Label")));
+        NoErrors();
+    }
 }

@@ -241,6 +241,40 @@ public class HostTests : GameTest
         NoErrors();
     }
 
+    [Fact]
+    public void OfflineEarningsPayOnlyForTimeAway_AndCoinChangesRefreshAnUpgradeButton()
+    {
+        AwayFor(10);
+        StartGame();
+        Aged(10);                              // ten minutes of play, then the next level's load
+        Run("scene main");
+        Assert.Equal("0", Label(OffLine + "Label-OffLineCoin"));
+        Aged(30);                              // a long session, then a quick restart
+        Restart();
+        Assert.Equal("0", Label(OffLine + "Label-OffLineCoin"));
+
+        Relaunch(() =>
+        {
+            AwayFor(45);
+            PlayerPrefs.SetInt("PlayerCoinNumber", 1);
+            PlayerPrefs.SetInt("SpeedUpCoser", 3);
+            PlayerPrefs.SetInt("CarCost", 90);
+        });
+        Assert.Equal("90", Label(OffLine + "Label-OffLineCoin"));
+        Assert.InRange(Now - long.Parse(PlayerPrefs.GetString("QuitTime", "0")), 45 * 60, 45 * 60 + 2);   // kept until collected
+        var speedUp = Find<UIButton>("UI Root/Panel-Upgrade/Sprite-BottomBg/Container-SpeedUp/Button-UpGrade");
+        Assert.False(speedUp.enabled);
+        Run("click " + OffLine + "Button-Collection");
+        Assert.True(speedUp.enabled);
+        Run("click " + Upper + "Button-Car", "scroll " + Shop + "Sprite-CarBg/Scroll View -300", "click " + Shop + "Button-Buy");
+        Assert.Equal(1, Game.PlayerCoinNumber);
+        Assert.False(speedUp.enabled);
+        NoErrors();
+    }
+
+    /// <summary>The saved time stamp moved back, as if that many minutes of play had passed since it was written.</summary>
+    static void Aged(int minutes) => PlayerPrefs.SetString("QuitTime", (long.Parse(PlayerPrefs.GetString("QuitTime", "0")) - minutes * 60).ToString());
+
     void RestartAwayFor(int minutes, float factor) => Relaunch(() =>
     {
         AwayFor(minutes);
