@@ -6,7 +6,7 @@ using UnityEngine;
 public class Coin : MonoBehaviour {
 
     /// <summary>
-    /// Set in the inspector; Start maps it to a value: A=1, B=5, C=10, D=50, E=100.
+    /// Set in the inspector; Start maps it to a value: A=1, B=5, C=10, D=20, E=100.
     /// </summary>
     public ECoinType coinType;
     private float recycleTime = 8.0f;
@@ -42,7 +42,7 @@ public class Coin : MonoBehaviour {
                 coinNumber = 10;
                 break;
             case ECoinType.E_CoinType_D:
-                coinNumber = 50;
+                coinNumber = 20;
                 break;
             case ECoinType.E_CoinType_E:
                 coinNumber = 100;
@@ -92,9 +92,11 @@ public class Coin : MonoBehaviour {
     /// </summary>
     public void RecycleThis()
     {
-        // Timers are reset so a reused coin starts a fresh 8 s life.
+        // Timers, visibility and blinking are reset so a reused coin starts a fresh 8 s life.
         recycletimer = 0;
         timeSpentInvincible = 0;
+        spriteRenderer.enabled = true;
+        isInvincible = true;
         GamePoorManager._instance.SaveCoinToPoor(gameObject);
     }
 

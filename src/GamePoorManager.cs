@@ -554,8 +554,6 @@ public class GamePoorManager : MonoBehaviour {
     }
     public Transform GetExplodeEffectFromPoor()
     {
-        // The combo type is set just before the switch that reads it.
-        EComboType = EComboType.Combo_One;
         switch (EComboType)
         {
             case EComboType.Combo_One:

@@ -296,6 +296,36 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void QuickBreaksShowCombos_CoinsPayWhatTheStoneCounted_AndAReusedCoinIsVisible()
+    {
+        PlayerPrefs.SetFloat("OnLineCoinGainDeGreen", 20);   // a stone is worth 20 coins a size step: all 20-coin pieces
+        StartGame();
+        Game.ReduceDiffcultyHpParam = 0.05f;                 // every stone has 1 HP
+        Play();
+        int picked = 0;
+        Coin[] Coins() => GameObject.FindGameObjectsWithTag("Coin").Select(g => g.GetComponent<Coin>()).ToArray();
+        bool Collect()   // once every coin on the floor has its value (set at its first frame)
+        {
+            if (Coins().All(c => c.GetCoinNumber() > 0)) { picked += Coins().Length; Run("trigger Player Coin"); }
+            return false;
+        }
+
+        // A coin lies 5 s, then blinks; one picked up while blinked out comes back visible.
+        SpriteRenderer coin = null;
+        ShootUntil(() => (coin = Coins().Select(c => c.GetComponent<SpriteRenderer>()).FirstOrDefault(r => !r.enabled)) != null);
+        ShootUntil(() => !coin.gameObject.activeSelf || Collect());
+        ShootUntil(() => coin.gameObject.activeSelf || Collect());
+        Assert.True(coin.enabled);
+
+        ShootUntil(() => Battle.GameState == EGameState.GameWin || Collect());
+        Assert.Equal(20 * picked, Battle.LvCoin);
+        var effects = Commands.Find("ExplodeEffectPool").GetComponentsInChildren<Transform>(true).Select(t => t.name);
+        Assert.Contains("Combo2Effect(Clone)", effects);   // from the third break in a row within a second
+        Assert.Contains("Combo3Effect(Clone)", effects);   // from the sixth
+        NoErrors();
+    }
+
+    [Fact]
     public void APaidDamageUpgradeOutlastsTheLevelsEnd()
     {
         PlayerPrefs.SetInt("bulletNumberPerSecond", 4);   // the damage tab is open
