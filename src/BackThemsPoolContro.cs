@@ -147,7 +147,7 @@ public class BackThemsPoolContro : MonoBehaviour
 
         int themNumber = GamePoorManager._instance.GetThemNumber();
 
-        themNumberLabel.text = themNumber + "/" + 10;
+        themNumberLabel.text = themNumber + "/" + backThemNumber;
     }
 
     public void HidenPanel()

@@ -211,7 +211,7 @@ public class DamageUpController : MonoBehaviour {
         else
         {
             string[] msgs = msg.Split(',');
-            if (msgs[1] == "REWARD_UPGRADE_SPEED")
+            if (msgs[1] == "REWARD_UPGRADE_SPEED" && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.DamagePanel)
             {
                 // The reward is only granted on Android; other platforms get nothing from this
                 // callback.

@@ -1811,7 +1811,7 @@ public class GamePoorManager : MonoBehaviour {
             string result = (number / 1000000f).ToString();
             if (result.Length >= 3)
             {
-                result = result.Substring(0, 3);
+                result = result.Substring(0, 3).TrimEnd('.');
             }
             return result + "M";
         }

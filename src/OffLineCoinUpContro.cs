@@ -77,7 +77,7 @@ public class OffLineCoinUpContro : MonoBehaviour
             return;
         }
         string[] laod = msg.Split(',');
-        if (laod[1] == "REWARD_UPGRADE_SPEED")
+        if (laod[1] == "REWARD_UPGRADE_SPEED" && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OffLine)
         {
             // The effect is delayed by 0.5 s, while the rate is raised right away with the free,
             // non-paid upgrade.

@@ -252,7 +252,7 @@ public class OnLineCoinUpContro : MonoBehaviour
             return;
         }
         string[] msgs = msg.Split(',');
-        if (msgs[1] == "REWARD_UPGRADE_SPEED")
+        if (msgs[1] == "REWARD_UPGRADE_SPEED" && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OnLine)
         {
             // Invoke finds the method by name, so renaming LateSpeedUpgrade breaks the delayed
             // effect without a compile error.

@@ -118,7 +118,7 @@ public class SpeedUpContro : MonoBehaviour
         string codeId = args[1];
         // The reward is granted here only on Android; other platforms do not upgrade through this
         // handler.
-        if (codeId == "REWARD_UPGRADE_SPEED" && Application.platform == RuntimePlatform.Android)
+        if (codeId == "REWARD_UPGRADE_SPEED" && Application.platform == RuntimePlatform.Android && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.SpeedPanel)
         {
             // The upgrade effect is delayed half a second, likely so it plays after the ad overlay
             // is gone.

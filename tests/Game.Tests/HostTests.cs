@@ -161,7 +161,7 @@ public class HostTests : GameTest
         PlayerPrefs.SetInt("Them1", 1);   // unlocked by an earlier session's fifth level
         StartGame();
         Run("click " + Upper + "Button-BackThems");
-        Assert.Equal("2/10", Label(Themes + "Container-Upper/Sprite/Label-Number"));
+        Assert.Equal("2/11", Label(Themes + "Container-Upper/Sprite/Label-Number"));
         Assert.False(Active(Themes + "Sprite-ThemsBg/Scroll View/Them01/Sprite-Clock"));
         Assert.True(Active(Themes + "Sprite-ThemsBg/Scroll View/Them02/Sprite-Clock"));
 
@@ -295,7 +295,7 @@ public class HostTests : GameTest
 
         Run("click " + Upper + "Button-BackThems", "scroll " + Themes + "Sprite-ThemsBg/Scroll View -400");
         Assert.False(Active(Themes + "Button-Ok"));   // theme 1 is still locked
-        Assert.Equal("1/10", Label(Themes + "Container-Upper/Sprite/Label-Number"));
+        Assert.Equal("1/11", Label(Themes + "Container-Upper/Sprite/Label-Number"));
         NoErrors();
     }
 }
