@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The menu's upgrade ads and number texts, played through the battle scene's menu.</summary>
-public class SlipTests : GameTest
+public class MenuTests : GameTest
 {
     [Fact]
     public void AnUpgradeAdRaisesOnlyTheTabShown()
