@@ -175,13 +175,14 @@ public class BossSelectPanel : MonoBehaviour
 
     public void DeleteFinished()
     {
+        isGarbegeState = false;
         garbegeBtn.GetComponent<UISprite>().spriteName = garbegeNormalIcon;
         garbegeBtn.GetComponent<UIButton>().normalSprite = garbegeNormalIcon;
     }
 
     /// <summary>
     /// First press enters delete mode, clearing the selection and boss flag; second press leaves
-    /// it. DeleteFinished resets the icon only, not isGarbegeState.
+    /// it. DeleteFinished also leaves it.
     /// </summary>
     public void GarbegeClick()
     {

@@ -101,10 +101,9 @@ public class CoinPanelContro : MonoBehaviour {
     private void ShowScoreScaleAnim()
     {
         // Decrements every frame, so the counter keeps going below zero and ShowScaleAnim can
-        // start again. Frames 3, 2, 1 give scales 1.1425, 1.095, 1.0475. At 0 the scale is left as
-        // it is and not reset to 1.
+        // start again. Frames 3, 2, 1 give scales 1.1425, 1.095, 1.0475, and frame 0 gives 1.
         currentAnimFrame--;
-        if (currentAnimFrame > 0)
+        if (currentAnimFrame >= 0)
         {
             transform.localScale = new Vector2(1 + SCALE_FACTORY * currentAnimFrame, 1 + SCALE_FACTORY * currentAnimFrame);
         }

@@ -129,7 +129,7 @@ public class LevelData
     {
         // Integer Random.Range excludes the upper bound, so this is always 3.
         int RandomStoneNumber = Random.Range(3,4);//前n个随机
-        for (int i = 0; i < RandomStoneNumber; i++)
+        for (int i = 0; i < RandomStoneNumber && i < hpList.Count; i++)
         {
             // E.g. a damage per second of 10 gives 3 to 6 HP, truncated.
             hpList[i] =(int)((float)GamePoorManager._instance.GetHurtDamagePerSecond() * Random.Range(0.3f, 0.6f));
@@ -184,7 +184,7 @@ public class LevelData
         int temp = 0;//临时值
         for (int i = 0; i < myList.Count; i++)
         {
-            random = Random.Range(0, myList.Count-1);
+            random = Random.Range(0, myList.Count);
             if (random != i)
             {
                 // Both lists take the same swap, keeping each HP paired with its size.

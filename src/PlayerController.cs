@@ -116,6 +116,7 @@ public class PlayerController : MonoBehaviour
         }
         else if (battleManager.GameState == EGameState.GameStart)
         {
+            Physics2D.autoSimulation = true;
             // The car drives itself between the two targets. RunAnimListener animation events flip
             // the direction.
             if (GamePoorManager.isMovingLeft)

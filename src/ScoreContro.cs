@@ -64,6 +64,10 @@ public class ScoreContro : MonoBehaviour {
             //由1 Scaling至4次到1.23
             scoreText.transform.localScale = new Vector2(1 + SCALE_FACTORY * (4 - currentAnimFrame + 1), 1 + SCALE_FACTORY * (4 - currentAnimFrame + 1));
         }
+        else if (currentAnimFrame == 0)
+        {
+            scoreText.transform.localScale = Vector2.one;
+        }
     }
 
 }

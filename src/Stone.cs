@@ -536,7 +536,7 @@ public class Stone : MonoBehaviour
         {
             // Random.Range with ints excludes its upper bound. The list is shuffled in place and
             // the same list is returned.
-            targetExChangeIndex = UnityEngine.Random.Range(0, myList.Count - 1);
+            targetExChangeIndex = UnityEngine.Random.Range(0, myList.Count);
             if (targetExChangeIndex != i)
             {
                 temp = myList[i];

@@ -18,7 +18,7 @@ public class UpgradePanelContro : MonoBehaviour
     /// <summary>
     /// The L arrays are the darker divider-line colors for the same tab index.
     /// </summary>
-    private float[] COLOR_L_R = {21 / 255.0f, 21 / 255.0f, 82 / 255.0f, 39 / 255.0f };
+    private float[] COLOR_L_R = {21 / 255.0f, 82 / 255.0f, 82 / 255.0f, 39 / 255.0f };
     private float[] COLOR_L_G = {59 / 255.0f, 24 / 255.0f,  57 / 255.0f, 82 / 255.0f};
     private float[] COLOR_L_B = { 82 / 255.0f, 21 / 255.0f, 21 / 255.0f ,21 / 255.0f};
 
