@@ -797,20 +797,20 @@ public class GamePoorManager : MonoBehaviour {
 
         // Timestamps are whole seconds, because Ticks / 10000000 converts 100 ns ticks to seconds.
         // When no stamp is stored yet, the default is now, so the gap is 0 on the first check.
-        long lastTimerTicks = long.Parse(PlayerPrefs.GetString("GapTimer", (DateTime.Now.Ticks / 10000000).ToString()));     //获得GapTimer时间戳
-        long nowTimeTicks = (DateTime.Now.Ticks / 10000000);                                                                 //获得现在时间戳
+        long lastTimerSeconds = long.Parse(PlayerPrefs.GetString("GapTimer", (DateTime.Now.Ticks / 10000000).ToString()));     //获得GapTimer时间戳
+        long nowTimeSeconds = (DateTime.Now.Ticks / 10000000);                                                                 //获得现在时间戳
 
-        long GapTimers = nowTimeTicks - lastTimerTicks;                                                      //获得两次的时间插值
+        long gapSeconds = nowTimeSeconds - lastTimerSeconds;                                                      //获得两次的时间插值
         // A gap of 2 seconds or less, including the missing-key case, restarts the timer. Calls
         // that come too close together therefore keep pushing the next allowed ad later.
-        if (GapTimers <= 2)
+        if (gapSeconds <= 2)
         {
             ResetPlayInstitialAdTime();
         }
-        Debug.Log("插屏播放检测 ： GapTimer 为-->" + GapTimers);
+        Debug.Log("插屏播放检测 ： GapTimer 为-->" + gapSeconds);
 
         // GapTime is in seconds. Showing an ad restarts the interval.
-        if (GapTimers >= GapTime)
+        if (gapSeconds >= GapTime)
         {
             ResetPlayInstitialAdTime();
             return true;
@@ -846,9 +846,9 @@ public class GamePoorManager : MonoBehaviour {
         coinPanelContro.UpdateCoin(playerCoinNumber);
         if (UpdateCoin != null) UpdateCoin();
     }
-    public void ReduceCoin(int Coin)
+    public void ReduceCoin(int coinNumber)
     {
-        PlayerCoinNumber -= Coin;
+        PlayerCoinNumber -= coinNumber;
         // The balance is clamped at 0, so spending more than is held never leaves a negative
         // balance.
         if (playerCoinNumber <= 0) PlayerCoinNumber = 0;
@@ -1415,13 +1415,13 @@ public class GamePoorManager : MonoBehaviour {
     /// <returns></returns>
     public float GetHurtDamagePerSecond()
     {
-        float firePointerPerSecond = BulletNumberPerSecond * BulletDamage;
+        float damagePerSecond = BulletNumberPerSecond * BulletDamage;
         //保证最低伤害存在
-        if (firePointerPerSecond <= currentLevelIndex)
+        if (damagePerSecond <= currentLevelIndex)
         {
-            firePointerPerSecond = currentLevelIndex;                                                               //设置最低的伤害
+            damagePerSecond = currentLevelIndex;                                                               //设置最低的伤害
         }
-        return firePointerPerSecond;
+        return damagePerSecond;
     }
     #endregion
 
@@ -1455,21 +1455,21 @@ public class GamePoorManager : MonoBehaviour {
                 if (isCheckedBoss)                                                                                   //Boss被选中了
                 {
                     //第一步先计算出有多少张图片
-                    int maxIndex = 0;
+                    int imageCount = 0;
                     //获取应用的data路径
                     string rootPath = Application.persistentDataPath;
                     //判断该路径是否存在
                     if (Directory.Exists(rootPath))
                     {
                         //获取该路径下的所有文件
-                        DirectoryInfo direction = new DirectoryInfo(rootPath);
+                        DirectoryInfo directory = new DirectoryInfo(rootPath);
                         // Counts the top-level jpg files in persistent storage. The images are
                         // expected to be named image0.jpg, image1.jpg and so on, so an index is
                         // valid only when it is below this count.
-                        FileInfo[] files = direction.GetFiles("*jpg", SearchOption.TopDirectoryOnly);
-                        maxIndex = files.Length;
+                        FileInfo[] files = directory.GetFiles("*jpg", SearchOption.TopDirectoryOnly);
+                        imageCount = files.Length;
                     }
-                    if (CheckBossIndex < maxIndex)                       //首先检查当前需要使用的Boss的索引
+                    if (CheckBossIndex < imageCount)                       //首先检查当前需要使用的Boss的索引
                     {
                         //图片的命名规则为 image + index + .jpg
                         StartCoroutine(LoadImage("image" + checkBossIndex + ".jpg"));          //协程加载此图片
@@ -1630,13 +1630,13 @@ public class GamePoorManager : MonoBehaviour {
     /// </summary>
     public int GetWinOrDiePointer()
     {
-        int pointerNumcount = 0;
+        int winCount = 0;
         for (int i = 0; i < winOrDieData.Length; i++)
         {
             if (winOrDieData[i] == 1)
-                pointerNumcount += 1;
+                winCount += 1;
         }
-        return pointerNumcount * 5;
+        return winCount * 5;
     }
     /// <summary>
     /// Setting timeScale to 0 stops scaled time, so anything driven by scaled time halts until
