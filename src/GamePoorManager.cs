@@ -234,7 +234,7 @@ public class GamePoorManager : MonoBehaviour {
     public int DamageUpCoser { get {
             // Same marker as SpeedUpCoser: a cost of 1 triggers a load. The load goes through the
             // property and lands back in the field.
-            if(damageUpCoser == 1f)
+            if(damageUpCoser == 1)
             {
                 LoadDamageUpCoser();
             }
@@ -1344,14 +1344,12 @@ public class GamePoorManager : MonoBehaviour {
 
     void LoadBossCheckParams()
     {
-        int checkState = PlayerPrefs.GetInt("checkState", 0);                       
-        isCheckedBoss = checkState == 1 ? true : false;
+        isCheckedBoss = PlayerPrefs.GetInt("checkState", 0) == 1 ? true : false;
     }
 
     void SaveBossCheckParams()
     {
-        int stateTemp = isCheckedBoss == true ? 1 : 0;  
-        PlayerPrefs.SetInt("checkState", stateTemp);
+        PlayerPrefs.SetInt("checkState", isCheckedBoss == true ? 1 : 0);
     }
 
     void LoadBossCheckIndex()
