@@ -12,7 +12,7 @@ public class CameraSizeContro : MonoBehaviour {
         // Scales the size by the screen aspect over the 750x1334 design aspect. A 1080x2340 screen
         // gives 2.167 / 1.779 ≈ 1.22, so the size grows about 22% and the visible width matches
         // the design.
-        orthographicsize *= (float)Screen.height / (float)Screen.width / (height / width);
+        orthographicsize *= (float)Screen.height / Screen.width / (height / width);
         GetComponent<Camera>().orthographicSize = orthographicsize;
     }
 
