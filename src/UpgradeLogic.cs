@@ -6,12 +6,12 @@ using UnityEngine;
 public class UpgradeLogic
 {
     private UpgradeModel upgradeModel;
-    private UpgradeCtr transform;
+    private UpgradeCtr upgradeCtr;
 
-    public UpgradeLogic(UpgradeModel upgradeModelToSet, UpgradeCtr transformToSet)
+    public UpgradeLogic(UpgradeModel upgradeModelToSet, UpgradeCtr upgradeCtrToSet)
     {
         upgradeModel = upgradeModelToSet;
-        transform = transformToSet;
+        upgradeCtr = upgradeCtrToSet;
         upgradeModel.SetInitBtnOrder(GetInitBtnOrders());
     }
 
@@ -21,10 +21,10 @@ public class UpgradeLogic
     {
         // Slot order: speed, damage, online, offline, matching UpgradeModel.SetInitBtnOrder.
         int[] result = new int[4];
-        result[0] = transform.GetOrder("Button_SpeedUp_N");
-        result[1] = transform.GetOrder("Button_DamageUp_N");
-        result[2] = transform.GetOrder("Button_OnLineDegreenUp_N");
-        result[3] = transform.GetOrder("Button_OffLineDegreenUp_N");
+        result[0] = upgradeCtr.GetOrder("Button_SpeedUp_N");
+        result[1] = upgradeCtr.GetOrder("Button_DamageUp_N");
+        result[2] = upgradeCtr.GetOrder("Button_OnLineDegreenUp_N");
+        result[3] = upgradeCtr.GetOrder("Button_OffLineDegreenUp_N");
 
         return result;
     }
@@ -56,6 +56,6 @@ public class UpgradeLogic
         UnityEngine.EventSystems.PointerEventData data = (UnityEngine.EventSystems.PointerEventData)eventData;
         // Moves the whole panel so its pivot follows the pointer in screen coordinates; the grab
         // offset is not kept.
-        transform.transform.position = data.position;
+        upgradeCtr.transform.position = data.position;
     }
 }
