@@ -89,11 +89,11 @@ public class StoneManager : MonoBehaviour
         float radius = stone.CurrentStoneRadius;
         float offsetX = stone.transform.position.x - bullet.transform.position.x;
         float offsetY = stone.transform.position.y - bullet.transform.position.y;
-        float cc = Math.Min(offsetX, radius - inset);
-        float cx = Math.Max(cc, -radius + inset);
-        float dcc = Math.Min(offsetY, 0.002f);
-        float dcx = Math.Max(dcc, -0.002f);
-        if ((cx - offsetX) * (cx - offsetX) + (dcx - offsetY) * (dcx - offsetY) <= radius * radius)
+        float cappedX = Math.Min(offsetX, radius - inset);
+        float closestX = Math.Max(cappedX, -radius + inset);
+        float cappedY = Math.Min(offsetY, 0.002f);
+        float closestY = Math.Max(cappedY, -0.002f);
+        if ((closestX - offsetX) * (closestX - offsetX) + (closestY - offsetY) * (closestY - offsetY) <= radius * radius)
         {
             return true;
         }
