@@ -101,14 +101,14 @@ public class CarPoolPanelContro : MonoBehaviour
     private void OnDragFinished()
     {
         // Sentinel larger than any real distance, so the first cell always becomes the candidate.
-        float temp = 10000; 
+        float nearestDistance = 10000; 
         for (int i = 0; i < carNumber; i++)
         {
             float posX =  carScorollView.transform.localPosition.x;
-            float abs = Mathf.Abs(carCellPosXArray[i] - posX);
-            if (abs < temp)
+            float distance = Mathf.Abs(carCellPosXArray[i] - posX);
+            if (distance < nearestDistance)
             {
-                temp = abs;
+                nearestDistance = distance;
                 currentIndex = i;
             }
         }
