@@ -179,8 +179,7 @@ public class CarPoolPanelContro : MonoBehaviour
     public void FlushBtnStateShow()
     {
         // A value of 1 means owned; any other value shows the Buy button.
-        int temp = GamePoorManager._instance.CarPool[currentIndex];
-        if (temp == 1)
+        if (GamePoorManager._instance.CarPool[currentIndex] == 1)
         {
             ShowOkBtn();
             HidenBuyBtn();
