@@ -767,9 +767,9 @@ public class Stone : MonoBehaviour
         for(int i = 0;i < spawnCoinList.Count; i++)
         {
             // Coins come from the pool, start at the stone's centre and get a random push.
-            GameObject prefab = GamePoorManager._instance.GetCoinPrefabFromPoor(spawnCoinList[i]);
-            prefab.GetComponent<Coin>().AddRandomVelocity();        //初始化速度
-            prefab.transform.position = this.gameObject.transform.position;     //设置位置
+            GameObject coin = GamePoorManager._instance.GetCoinPrefabFromPoor(spawnCoinList[i]);
+            coin.GetComponent<Coin>().AddRandomVelocity();        //初始化速度
+            coin.transform.position = this.gameObject.transform.position;     //设置位置
         }
     }
 
