@@ -529,7 +529,6 @@ public class Stone : MonoBehaviour
     /// <returns></returns>
     private List<ECoinType> ListRandom(List<ECoinType> myList)
     {
-        List <ECoinType> retList = new List<ECoinType>();
         int targetExChangeIndex;
         ECoinType temp;
         for (int i = 0; i < myList.Count; i++)
