@@ -69,7 +69,7 @@ public class Stone : MonoBehaviour
     private int[] boxColorScoreArr = new int[MAX_BOX_COLOR_INDEX];  //颜色分割数组
     private Text hpText;
     private Rigidbody2D rb2d;
-    private CircleCollider2D colliders;
+    private CircleCollider2D circleCollider;
     private float moothingMoveSpeed = 3f;
     private float currentStoneRadius;      //当前球半径
     private Canvas canvas;
@@ -127,10 +127,10 @@ public class Stone : MonoBehaviour
     {
         UpdateHpShow();
         InitStoneColor();
-        colliders = this.transform.GetComponent<CircleCollider2D>();
+        circleCollider = this.transform.GetComponent<CircleCollider2D>();
         // The radius has to be set before InitPosition and the fly-in target use it in the
         // new-stone branch below.
-        CurrentStoneRadius = colliders.radius;
+        CurrentStoneRadius = circleCollider.radius;
         rb2d.angularVelocity = UnityEngine.Random.Range(-maxAngleSpeed, maxAngleSpeed);
         //球层次设置
         switch (stoneSizeType)
@@ -819,7 +819,7 @@ public class Stone : MonoBehaviour
         // Kinematic and without a collider while flying in, so gravity, floor and bullets cannot
         // affect the entry.
         rb2d.isKinematic = true;
-        colliders.enabled = false;
+        circleCollider.enabled = false;
     }
 
     /// <summary>
@@ -833,7 +833,7 @@ public class Stone : MonoBehaviour
         rb2d.velocity = new Vector2(stoneModel.IsFromLeft ? horizontalSpeed : -1f * horizontalSpeed, 0f);        //设置速度
         //设置一个自身旋转速度
         rb2d.angularVelocity = UnityEngine.Random.Range(40f, maxAngleSpeed);
-        colliders.enabled = true;       //启用碰撞
+        circleCollider.enabled = true;       //启用碰撞
     }
 
     /// <summary>
