@@ -14,12 +14,12 @@ public class StoneModel
     private EStoneType stoneType;
     private EStoneSizeType sizeType;
 
-    public StoneModel(int stoneHp,bool isNewStone,bool isTurnLeftToSet,EStoneType stoneType,EStoneSizeType sizeTypeToSet,BattleManager gameManagerToSet)
+    public StoneModel(int stoneHp,bool isNewStone,bool isFromLeftToSet,EStoneType stoneType,EStoneSizeType sizeTypeToSet,BattleManager gameManagerToSet)
     {
         InitHp = stoneHp;
         CurrentHp = stoneHp;
         IsNewStone = isNewStone;
-        IsFromLeft = isTurnLeftToSet;
+        IsFromLeft = isFromLeftToSet;
         GameManager = gameManagerToSet;
         StoneType = stoneType;
         this.sizeType = sizeTypeToSet;
