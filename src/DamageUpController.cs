@@ -158,12 +158,12 @@ public class DamageUpController : MonoBehaviour {
         // Shows the damage bonus as a percentage: BulletDamage 1.25 gives 25%. A value not on a
         // multiple of 10 is bumped by one to make up float truncation, e.g. 1.3 giving 29 becomes
         // 30.
-        int covCoser = (int)((GamePoorManager._instance.BulletDamage - 1) * 100);
-        if (covCoser % 10 != 0)
+        int damagePercent = (int)((GamePoorManager._instance.BulletDamage - 1) * 100);
+        if (damagePercent % 10 != 0)
         {
-            covCoser++;
+            damagePercent++;
         }
-        damageNumberLabel.text = covCoser + "%";
+        damageNumberLabel.text = damagePercent + "%";
 
         costLabel.text = GamePoorManager.GetNumberToString(GamePoorManager._instance.DamageUpCoser);
     }
