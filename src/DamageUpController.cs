@@ -50,7 +50,7 @@ public class DamageUpController : MonoBehaviour {
             Player.ShowUpgradeEffect();
             UpdateParentPanel();
         }
-        NativePlantformCallHelper._instance.LogEvent("upgrade_damage", "damageup");
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_UPGRADE_DAMAGE, "damageup");
     }
     /// <summary>
     /// 引导调用
@@ -70,7 +70,7 @@ public class DamageUpController : MonoBehaviour {
         {
             // The damage panel checks availability under the "REWARD_UPGRADE_SPEED" ad key, the
             // same key used in OnAdBtnClick and the ad callbacks.
-            bool rewardLoaded = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_UPGRADE_SPEED");
+            bool rewardLoaded = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
 
             //升级广告初始化失败
             if (!rewardLoaded)
@@ -84,7 +84,7 @@ public class DamageUpController : MonoBehaviour {
             {   
                 if (GamePoorManager._instance.CanShowAdUpgradebtn())
                 {
-                    NativePlantformCallHelper._instance.LogEvent("will_upgrade_reward", rewardLoaded.ToString());
+                    NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_WILL_SHOW_UPGRADE_REWARD, rewardLoaded.ToString());
                     //是否可以显示广告按钮
                     if (rewardLoaded)
                     {
@@ -183,10 +183,10 @@ public class DamageUpController : MonoBehaviour {
 
     public void OnAdBtnClick()
     {
-        if(NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_UPGRADE_SPEED"))
+        if(NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_UPGRADE_SPEED))
         {
-            NativePlantformCallHelper._instance.CallShowRewardAd("REWARD_UPGRADE_SPEED");
-            NativePlantformCallHelper._instance.LogEvent("click_upgrade_rw_btn", "click");
+            NativePlantformCallHelper._instance.CallShowRewardAd(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_CLICK_UPGRADE_REWARD_BTN, "click");
 
             // On iPhone the game pauses while the ad plays; WatchAdClosed unpauses it.
             if(Application.platform == RuntimePlatform.IPhonePlayer)
@@ -211,7 +211,7 @@ public class DamageUpController : MonoBehaviour {
         else
         {
             string[] msgs = msg.Split(',');
-            if (msgs[1] == "REWARD_UPGRADE_SPEED" && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.DamagePanel)
+            if (msgs[1] == NativePlantformCallHelper.REWARD_UPGRADE_SPEED && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.DamagePanel)
             {
                 // The reward is only granted on Android; other platforms get nothing from this
                 // callback.
@@ -223,7 +223,7 @@ public class DamageUpController : MonoBehaviour {
                     GamePoorManager._instance.ClearStillLevel();
                     GamePoorManager._instance.DamageUp(false);
                     UpdatePanelText();
-                    NativePlantformCallHelper._instance.LogEvent("upgrade_rw_finish", msgs[1]);
+                    NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_UPGRADE_AD_FINISH, msgs[1]);
                     watchAdUpgradeButton.gameObject.SetActive(false);
                     damageUpButton.gameObject.SetActive(true);
                     UpdatePanel();
@@ -247,7 +247,7 @@ public class DamageUpController : MonoBehaviour {
         else
         {
             string[] msgs = msg.Split(',');
-            if (msgs[1] == "REWARD_UPGRADE_SPEED")
+            if (msgs[1] == NativePlantformCallHelper.REWARD_UPGRADE_SPEED)
             {
                 GamePoorManager._instance.ClearStillLevel();
                 watchAdUpgradeButton.gameObject.SetActive(false);
