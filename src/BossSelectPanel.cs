@@ -97,7 +97,7 @@ public class BossSelectPanel : MonoBehaviour
         {
             Debug.Log("开始的时候设置Spin选择项为空");
         }
-        NativePlantformCallHelper._instance.LogEvent("boss_start","boss_start");
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_BOSS_START_CLICK,"boss_start");
         GamePoorManager._instance.CurrentLevelType = ELevelType.Boss;
         battleManager.GameStartState();
         HidenPanel();
@@ -131,9 +131,9 @@ public class BossSelectPanel : MonoBehaviour
 
     public void TurnToPhotoRewad()
     {
-        if (NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_NEW_PHOTO"))
+        if (NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_NEW_PHOTO))
         {
-            NativePlantformCallHelper._instance.CallShowRewardAd("REWARD_NEW_PHOTO");
+            NativePlantformCallHelper._instance.CallShowRewardAd(NativePlantformCallHelper.REWARD_NEW_PHOTO);
         }
     }
 
@@ -246,7 +246,7 @@ public class BossSelectPanel : MonoBehaviour
 
         string[] plantform_msg = msg.Split(',');
         // The extra photo attempt is granted only on Android.
-        if (plantform_msg[1] == "REWARD_NEW_PHOTO" && Application.platform == RuntimePlatform.Android)
+        if (plantform_msg[1] == NativePlantformCallHelper.REWARD_NEW_PHOTO && Application.platform == RuntimePlatform.Android)
         {
             //增加发送照片次数
             GamePoorManager._instance.IncreaseReadyPhotoTimes();
@@ -264,7 +264,7 @@ public class BossSelectPanel : MonoBehaviour
         }
 
         string[] plantform_msg = msg.Split(',');
-        if(plantform_msg[1] == "REWARD_NEW_PHOTO")
+        if(plantform_msg[1] == NativePlantformCallHelper.REWARD_NEW_PHOTO)
         {
             FlushPanel();
         }
