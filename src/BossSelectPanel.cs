@@ -55,7 +55,7 @@ public class BossSelectPanel : MonoBehaviour
 
     // Use this for initialization
     void Start () {
-        // Subscribed in Start and never removed in the shown code; HidenPanel only deactivates the
+        // Subscribed in Start and never removed; HidenPanel only deactivates the
         // object.
         GamePoorManager._instance.updateDelegate += CreatePhotoFlushPanel;
         NativePlantformCallHelper._instance.mRewardAdFinishEvent += WatchAdFinished;
