@@ -17,7 +17,7 @@ public class PanelGuide : MonoBehaviour
         // The copy first takes the original's local transform under the same parent and then moves
         // under this object. Assigning transform.parent keeps the world placement, so the copy
         // sits over the original.
-        GameObject highlightCopy =Instantiate(highlight) as GameObject;
+        GameObject highlightCopy =Instantiate(highlight);
         highlightCopy.transform.parent = highlight.transform.parent;
         highlightCopy.transform.localPosition = highlight.transform.localPosition;
         highlightCopy.transform.localRotation = highlight.transform.localRotation;
