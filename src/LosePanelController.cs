@@ -145,10 +145,10 @@ public class LosePanelController : MonoBehaviour
         MoveIn();
 
         ///广告看了翻倍赠送金币值
-        int watchAddGaySocor = battleManager.GetWatchAdGainCoin();
+        int watchAdGainCoin = battleManager.GetWatchAdGainCoin();
         // The label shows twice the battle's ad coin value, matching what WatchAdGainCoinFinished
         // pays out.
-        watchAddGaySocor *= 2;
+        watchAdGainCoin *= 2;
 
         //大胖子BOSS
         if (GamePoorManager._instance.CurrentLevelType == ELevelType.Boss)
@@ -168,14 +168,14 @@ public class LosePanelController : MonoBehaviour
         colorTailController.ShowEffect();
 
         ///获得金币
-        gainCoinLabel.text = GamePoorManager.GetNumberToString(watchAddGaySocor < 2 ? 36 : watchAddGaySocor);
+        gainCoinLabel.text = GamePoorManager.GetNumberToString(watchAdGainCoin < 2 ? 36 : watchAdGainCoin);
         
         ///统计失败次数 
-        Dictionary<string, string> valudLoseTime = new Dictionary<string, string>();
-        valudLoseTime.Add("revivalTime", battleManager.RevivalTime.ToString());
-        valudLoseTime.Add("dieScore", battleManager.Score.ToString());
-        valudLoseTime.Add("levelCoin", battleManager.LvCoin.ToString());
-        NativePlantformCallHelper._instance.LogEvent("game_over", valudLoseTime);
+        Dictionary<string, string> gameOverParams = new Dictionary<string, string>();
+        gameOverParams.Add("revivalTime", battleManager.RevivalTime.ToString());
+        gameOverParams.Add("dieScore", battleManager.Score.ToString());
+        gameOverParams.Add("levelCoin", battleManager.LvCoin.ToString());
+        NativePlantformCallHelper._instance.LogEvent("game_over", gameOverParams);
 
         ///如果死在 boss战 打点
         if (battleManager.CurrentLevelModel.LevelType == ELevelType.Boss)
@@ -229,15 +229,15 @@ public class LosePanelController : MonoBehaviour
     public void RevivalAdClosed(string msg)
     {
         // The callback message is split on commas, and field 1 holds the placement name; a message
-        // with no comma would throw on laod[1].
+        // with no comma would throw on msgs[1].
         if (msg == string.Empty)
         {
             Debug.Log("激励视屏关闭返回值为空");
             return;
         }
-        string[] laod = msg.Split(',');
+        string[] msgs = msg.Split(',');
         // Closing the ad hides the offer even with no reward, so it cannot be claimed twice.
-        if (laod[1] == "REWARD_LOSE_COIN")
+        if (msgs[1] == "REWARD_LOSE_COIN")
         {
             watchAdBtn.gameObject.SetActive(false);
             bottmBackSprite.gameObject.SetActive(false);
@@ -257,20 +257,20 @@ public class LosePanelController : MonoBehaviour
             Debug.Log("激励视屏看完返回值为空");
             return;
         }
-        string[] laod = msg.Split(',');
-        if (laod[1] == "REWARD_LOSE_COIN")
+        string[] msgs = msg.Split(',');
+        if (msgs[1] == "REWARD_LOSE_COIN")
         {
-            int watchAddGaySocor = battleManager.GetWatchAdGainCoin();
-            watchAddGaySocor *= 2;
+            int watchAdGainCoin = battleManager.GetWatchAdGainCoin();
+            watchAdGainCoin *= 2;
             // Pays double the battle's ad coin value, or 36 when that is zero, to match the label
             // set in ShowPanel.
-            GamePoorManager._instance.AddCoin(watchAddGaySocor == 0 ? 36 : watchAddGaySocor);
+            GamePoorManager._instance.AddCoin(watchAdGainCoin == 0 ? 36 : watchAdGainCoin);
             watchAdBtn.gameObject.SetActive(false);
             bottmBackSprite.gameObject.SetActive(false);
             bounsLabel.gameObject.SetActive(false);
             gainCoinParticle.ShowEffect();
             AudioManager.Instance.PlayNormalSound("reward_coin");
-            NativePlantformCallHelper._instance.LogEvent("losecoin_rw_finish", laod[1]);
+            NativePlantformCallHelper._instance.LogEvent("losecoin_rw_finish", msgs[1]);
         }
 
     }
