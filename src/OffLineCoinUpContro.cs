@@ -76,8 +76,8 @@ public class OffLineCoinUpContro : MonoBehaviour
             Debug.Log("激励视屏关闭返回值为空");
             return;
         }
-        string[] laod = msg.Split(',');
-        if (laod[1] == "REWARD_UPGRADE_SPEED" && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OffLine)
+        string[] msgs = msg.Split(',');
+        if (msgs[1] == "REWARD_UPGRADE_SPEED" && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OffLine)
         {
             // The effect is delayed by 0.5 s, while the rate is raised right away with the free,
             // non-paid upgrade.
@@ -86,7 +86,7 @@ public class OffLineCoinUpContro : MonoBehaviour
             GamePoorManager._instance.ClearStillLevel();
             GamePoorManager._instance.OffLineCoinGainUp(false);
             UpdatePanelText();
-            NativePlantformCallHelper._instance.LogEvent("upgrade_rw_finish", laod[1]);
+            NativePlantformCallHelper._instance.LogEvent("upgrade_rw_finish", msgs[1]);
             watchAdUpgradeButton.gameObject.SetActive(false);
             AddOffLineDegreenButton.gameObject.SetActive(true);
             UpdatePanel();
@@ -109,8 +109,8 @@ public class OffLineCoinUpContro : MonoBehaviour
             Debug.Log("激励视屏关闭返回值为空");
             return;
         }
-        string[] laod = msg.Split(',');
-        if (laod[1] == "REWARD_UPGRADE_SPEED")
+        string[] msgs = msg.Split(',');
+        if (msgs[1] == "REWARD_UPGRADE_SPEED")
         {
             GamePoorManager._instance.ClearStillLevel();
             watchAdUpgradeButton.gameObject.SetActive(false);
@@ -228,12 +228,12 @@ public class OffLineCoinUpContro : MonoBehaviour
     {
         // The gain rate is a multiplier over 1; for example 1.25 gives 25%, and a value not a
         // multiple of ten is raised by one, so 1.19 would give 19 + 1 = 20%.
-        int offlineCoinDu = (int)((GamePoorManager._instance.OffLineCoinGainDegreen - 1) * 100);
-        if (offlineCoinDu % 10 != 0)
+        int offlineCoinPercent = (int)((GamePoorManager._instance.OffLineCoinGainDegreen - 1) * 100);
+        if (offlineCoinPercent % 10 != 0)
         {
-            offlineCoinDu++;
+            offlineCoinPercent++;
         }
-        offLineCoinDegreenLabel.text = offlineCoinDu + "%";
+        offLineCoinDegreenLabel.text = offlineCoinPercent + "%";
         costLabel.text = GamePoorManager.GetNumberToString(GamePoorManager._instance.OffLineUpCoser);
     }
    
