@@ -136,14 +136,14 @@ public class OffLineCoinShowPanel : MonoBehaviour
             Debug.Log("激励视屏关闭返回值为空");
             return;
         }
-        string[] laod = msg.Split(',');
-        if (laod[1] == "REWARD_OFFLINE_DOUBLE")
+        string[] msgs = msg.Split(',');
+        if (msgs[1] == "REWARD_OFFLINE_DOUBLE")
         {
             Debug.Log("激励视屏关闭 ");
             //设置计时器为0根据离线小时数重置新计时器
             GamePoorManager._instance.AddCoin(mCoinNumber * 2);
             GamePoorManager._instance.SaveTime();
-            NativePlantformCallHelper._instance.LogEvent("offline_rw_finish", laod[1]);
+            NativePlantformCallHelper._instance.LogEvent("offline_rw_finish", msgs[1]);
             HidenPanel();
             AudioManager.Instance.PlayNormalSound("reward_coin");
         }
@@ -158,8 +158,8 @@ public class OffLineCoinShowPanel : MonoBehaviour
             Debug.Log("离线双倍金币激励视屏关闭返回值为空");
             return;
         }
-        string[] laod = msg.Split(',');
-        if (laod[1] == "REWARD_OFFLINE_DOUBLE")
+        string[] msgs = msg.Split(',');
+        if (msgs[1] == "REWARD_OFFLINE_DOUBLE")
         {
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
