@@ -103,12 +103,12 @@ public class LevelModel
     {
         // Integer division happens before the float conversion: 37 broken of 200 gives 18, not
         // 18.5. An mTotalExp of 0 throws DivideByZeroException.
-        float currentProcess = breakedBallNumber * 100 / mTotalExp;
+        float currentProgress = breakedBallNumber * 100 / mTotalExp;
         for (int i = 0; i < mExpInterval.Count; i++)
         {
             // The first threshold at or above the progress wins. Past the last one nothing changes
             // and the previous phase's values stay.
-            if (currentProcess <= mExpInterval[i])
+            if (currentProgress <= mExpInterval[i])
             {
                 minHpX = mMinHpDegreen[i] * mReduceDiffcultHpParam;
                 maxHpY = mMaxHpDegreen[i] * mReduceDiffcultHpParam;
