@@ -61,13 +61,13 @@ public class CameraController : MonoBehaviour {
         {
             // percent falls from 1 to 0, so the offset range shrinks linearly to nothing.
             float percent = currentTime / totalTime;
-            Vector3 tempDir = Vector3.zero;
-            tempDir.x = UnityEngine.Random.Range(-Mathf.Abs(shakeDir.x) * percent, Mathf.Abs(shakeDir.x) * percent);
-            tempDir.y = UnityEngine.Random.Range(-Mathf.Abs(shakeDir.y) * percent, Mathf.Abs(shakeDir.y) * percent);           
-            tempDir.z = transform.position.z;      
+            Vector3 shakePosition = Vector3.zero;
+            shakePosition.x = UnityEngine.Random.Range(-Mathf.Abs(shakeDir.x) * percent, Mathf.Abs(shakeDir.x) * percent);
+            shakePosition.y = UnityEngine.Random.Range(-Mathf.Abs(shakeDir.y) * percent, Mathf.Abs(shakeDir.y) * percent);           
+            shakePosition.z = transform.position.z;      
             // The position is set absolutely around x = 0, y = 0, so the camera is expected to
             // rest at the origin in x and y.
-            Camera.main.transform.position = tempDir;
+            Camera.main.transform.position = shakePosition;
             currentTime -= Time.deltaTime;
         }
         else
