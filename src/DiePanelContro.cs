@@ -84,7 +84,7 @@ public class DiePanelContro : MonoBehaviour
         continueBtn.gameObject.SetActive(false);
         countDowning = true;
         fillContro.ShowFillAnimation();
-        bool isLoaded = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_REVIVAL");
+        bool isLoaded = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_REVIVAL);
         if (isLoaded)
         {
             //Boss关卡 第一次死亡，显示激励视频选项
@@ -116,9 +116,9 @@ public class DiePanelContro : MonoBehaviour
             // at once.
             countDownTimer = 4f;
             //拉取激励视频
-            NativePlantformCallHelper._instance.CallLoadRewardAd("REWARD_REVIVAL");
+            NativePlantformCallHelper._instance.CallLoadRewardAd(NativePlantformCallHelper.REWARD_REVIVAL);
         }
-        NativePlantformCallHelper._instance.LogEvent("will_revival_reward", isLoaded.ToString());
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_WILL_SHOW_RIVIVAL_REWARD, isLoaded.ToString());
     }
 
     /*--------------回调----------------------*/
@@ -131,19 +131,19 @@ public class DiePanelContro : MonoBehaviour
             return;
         }
         string[] tempMessage = msg.Split(',');
-        if (tempMessage[1] == "REWARD_REVIVAL")
+        if (tempMessage[1] == NativePlantformCallHelper.REWARD_REVIVAL)
         {
             Debug.Log("激励视屏关闭 复活处理 ");
             battleManager.Revival();
 
             //日志
-            NativePlantformCallHelper._instance.LogEvent("revival_rw_finish", tempMessage[1]);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_REVIVAL_AD_FINISH, tempMessage[1]);
             if (battleManager.CurrentLevelModel.LevelType == ELevelType.Boss)
             {
                 var param = new System.Collections.Generic.Dictionary<string, string>();
                 // Logged after Revival() has run.
                 param.Add("revivalTime", battleManager.RevivalTime.ToString());
-                NativePlantformCallHelper._instance.LogEvent("boss_revival", param);
+                NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_BOSS_REVIVAL, param);
             }
             HidenDiePanel();
         }
@@ -157,7 +157,7 @@ public class DiePanelContro : MonoBehaviour
             return;
         }
         string[] tempMessage = msg.Split(',');
-        if (tempMessage[1] == "REWARD_REVIVAL")
+        if (tempMessage[1] == NativePlantformCallHelper.REWARD_REVIVAL)
         {
             // Closing the revival ad hides the watch-ad group whether or not the reward was
             // granted.
@@ -202,12 +202,12 @@ public class DiePanelContro : MonoBehaviour
 
     private void OnAgainBtnClick()
     {
-        NativePlantformCallHelper._instance.CallShowRewardAd("REWARD_REVIVAL");
-        NativePlantformCallHelper._instance.LogEvent("click_revival_rw_btn", "click");
+        NativePlantformCallHelper._instance.CallShowRewardAd(NativePlantformCallHelper.REWARD_REVIVAL);
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_CLICK_REVIVAL_REWARD_BTN, "click");
 
         if (battleManager.CurrentLevelModel.LevelType == ELevelType.Boss)
         {
-            NativePlantformCallHelper._instance.LogEvent("click_boss_revival_rw_btn", "click");
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_CLICK_BOSS_REVIVAL_REWARD_BTN, "click");
         }
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
