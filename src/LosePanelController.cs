@@ -106,7 +106,7 @@ public class LosePanelController : MonoBehaviour
         ///更新本地化参数 传入游戏UI
         localizationParamsManager.SetParameterValue("progress", ((int)(sliderValue * 100)).ToString());
         socreLocalizationParamsManager.SetParameterValue("score", bestScore.ToString());
-        NativePlantformCallHelper._instance.LogEvent("lose_percent", sliderValue.ToString());
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVETNT_LOSE_PERCENT, sliderValue.ToString());
     }
 
   
@@ -117,20 +117,20 @@ public class LosePanelController : MonoBehaviour
     {
         // Load state is read before the cooldown check so it can be logged even when no ad is
         // shown.
-        bool statesShowAd = NativePlantformCallHelper._instance.isInstatialAdLoaded("INSTITIAL_REVIVAL");
+        bool statesShowAd = NativePlantformCallHelper._instance.isInstatialAdLoaded(NativePlantformCallHelper.INSTITIAL_REVIVAL);
         if (GamePoorManager._instance.CanShowInstitialAd())
         {
-            NativePlantformCallHelper._instance.LogEvent("will_lose_sti", statesShowAd.ToString());
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_WILL_SHOW_LOSE_INSTI, statesShowAd.ToString());
             if (statesShowAd)
             {
-                NativePlantformCallHelper._instance.CallShowInstatialAd("INSTITIAL_REVIVAL");
+                NativePlantformCallHelper._instance.CallShowInstatialAd(NativePlantformCallHelper.INSTITIAL_REVIVAL);
             }
         }
         else
         {
             // When the cooldown blocks the ad, an interstitial is preloaded so one is ready for a
             // later defeat.
-            NativePlantformCallHelper._instance.CallLoadInstatialAd("INSTITIAL_REVIVAL");
+            NativePlantformCallHelper._instance.CallLoadInstatialAd(NativePlantformCallHelper.INSTITIAL_REVIVAL);
         }
         // The scene reload runs right after the show call, whether or not the ad has appeared or
         // been closed.
@@ -175,18 +175,18 @@ public class LosePanelController : MonoBehaviour
         gameOverParams.Add("revivalTime", battleManager.RevivalTime.ToString());
         gameOverParams.Add("dieScore", battleManager.Score.ToString());
         gameOverParams.Add("levelCoin", battleManager.LvCoin.ToString());
-        NativePlantformCallHelper._instance.LogEvent("game_over", gameOverParams);
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_GAME_OVER, gameOverParams);
 
         ///如果死在 boss战 打点
         if (battleManager.CurrentLevelModel.LevelType == ELevelType.Boss)
         {
-            NativePlantformCallHelper._instance.LogEvent("boss_lose", "bose_lose");
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_BOSS_LOSE, "bose_lose");
         }
 
        
 
         ///判断广告能不能看， 不能看直接看 加载失败且挂机赠送金币
-        bool states = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_LOSE_COIN");
+        bool states = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_LOSE_COIN);
         // The reward button, its backing sprite and bonus text are only shown together when the ad
         // is already loaded; otherwise a load is requested for next time.
         if (states)
@@ -200,9 +200,9 @@ public class LosePanelController : MonoBehaviour
             watchAdBtn.gameObject.SetActive(false);
             bottmBackSprite.gameObject.SetActive(false);
             bounsLabel.gameObject.SetActive(false);
-            NativePlantformCallHelper._instance.CallLoadRewardAd("REWARD_LOSE_COIN");
+            NativePlantformCallHelper._instance.CallLoadRewardAd(NativePlantformCallHelper.REWARD_LOSE_COIN);
         }
-        NativePlantformCallHelper._instance.LogEvent("will_losecoin_reward", states.ToString());
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_WILL_SHOW_LOSECOIN_REWARD, states.ToString());
 
         ///失败回收一次内存
         System.GC.Collect();
@@ -237,7 +237,7 @@ public class LosePanelController : MonoBehaviour
         }
         string[] msgs = msg.Split(',');
         // Closing the ad hides the offer even with no reward, so it cannot be claimed twice.
-        if (msgs[1] == "REWARD_LOSE_COIN")
+        if (msgs[1] == NativePlantformCallHelper.REWARD_LOSE_COIN)
         {
             watchAdBtn.gameObject.SetActive(false);
             bottmBackSprite.gameObject.SetActive(false);
@@ -258,7 +258,7 @@ public class LosePanelController : MonoBehaviour
             return;
         }
         string[] msgs = msg.Split(',');
-        if (msgs[1] == "REWARD_LOSE_COIN")
+        if (msgs[1] == NativePlantformCallHelper.REWARD_LOSE_COIN)
         {
             int watchAdGainCoin = battleManager.GetWatchAdGainCoin();
             watchAdGainCoin *= 2;
@@ -270,7 +270,7 @@ public class LosePanelController : MonoBehaviour
             bounsLabel.gameObject.SetActive(false);
             gainCoinParticle.ShowEffect();
             AudioManager.Instance.PlayNormalSound("reward_coin");
-            NativePlantformCallHelper._instance.LogEvent("losecoin_rw_finish", msgs[1]);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_LOSECOIN_AD_FINISH, msgs[1]);
         }
 
     }
@@ -292,8 +292,8 @@ public class LosePanelController : MonoBehaviour
     /// </summary>
     public void WatchAdClick()
     {
-        NativePlantformCallHelper._instance.CallShowRewardAd("REWARD_LOSE_COIN");
-        NativePlantformCallHelper._instance.LogEvent("click_losecoin_rw_btn", "click");
+        NativePlantformCallHelper._instance.CallShowRewardAd(NativePlantformCallHelper.REWARD_LOSE_COIN);
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_CLICK_LOSECOIN_REWARD_BTN, "click");
         Debug.Log("播放结算动画");
     }
 
