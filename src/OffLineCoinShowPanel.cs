@@ -63,7 +63,7 @@ public class OffLineCoinShowPanel : MonoBehaviour
         inputBoxCollider.enabled = false;
         coinNumberLabel.text = GamePoorManager.GetNumberToString(coinNumber);
 
-        bool states = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_OFFLINE_DOUBLE");
+        bool states = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_OFFLINE_DOUBLE);
 
         if (states)
         {
@@ -74,7 +74,7 @@ public class OffLineCoinShowPanel : MonoBehaviour
         {
             doubleWatchAdBtn.gameObject.SetActive(false);
         }
-        NativePlantformCallHelper._instance.LogEvent("will_offline_reward", states.ToString());
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_WILL_SHOW_OFFLINE_REWARD, states.ToString());
     }
     
     /// <summary>
@@ -110,11 +110,11 @@ public class OffLineCoinShowPanel : MonoBehaviour
     /// </summary>
     public void OnDoubleWatchClick()
     {
-        bool states = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_OFFLINE_DOUBLE");
+        bool states = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_OFFLINE_DOUBLE);
         if (states)
         {
-            NativePlantformCallHelper._instance.CallShowRewardAd("REWARD_OFFLINE_DOUBLE");
-            NativePlantformCallHelper._instance.LogEvent("click_offline_rw_btn", "click");
+            NativePlantformCallHelper._instance.CallShowRewardAd(NativePlantformCallHelper.REWARD_OFFLINE_DOUBLE);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_CLICK_OFFLINE_REWARD_BTN, "click");
             // On iPhone the game is paused during the ad and resumed in DoubleAdClosed.
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
@@ -124,7 +124,7 @@ public class OffLineCoinShowPanel : MonoBehaviour
         else
         {
             // If the ad is not ready, clicking only requests a load, and nothing is shown.
-            NativePlantformCallHelper._instance.CallLoadRewardAd("REWARD_OFFLINE_DOUBLE");
+            NativePlantformCallHelper._instance.CallLoadRewardAd(NativePlantformCallHelper.REWARD_OFFLINE_DOUBLE);
         }
     }
 
@@ -137,13 +137,13 @@ public class OffLineCoinShowPanel : MonoBehaviour
             return;
         }
         string[] msgs = msg.Split(',');
-        if (msgs[1] == "REWARD_OFFLINE_DOUBLE")
+        if (msgs[1] == NativePlantformCallHelper.REWARD_OFFLINE_DOUBLE)
         {
             Debug.Log("激励视屏关闭 ");
             //设置计时器为0根据离线小时数重置新计时器
             GamePoorManager._instance.AddCoin(mCoinNumber * 2);
             GamePoorManager._instance.SaveTime();
-            NativePlantformCallHelper._instance.LogEvent("offline_rw_finish", msgs[1]);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_OFFLINE_AD_FINISH, msgs[1]);
             HidenPanel();
             AudioManager.Instance.PlayNormalSound("reward_coin");
         }
@@ -159,7 +159,7 @@ public class OffLineCoinShowPanel : MonoBehaviour
             return;
         }
         string[] msgs = msg.Split(',');
-        if (msgs[1] == "REWARD_OFFLINE_DOUBLE")
+        if (msgs[1] == NativePlantformCallHelper.REWARD_OFFLINE_DOUBLE)
         {
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
