@@ -65,7 +65,7 @@ public class OffLineCoinUpContro : MonoBehaviour
             Player.ShowUpgradeEffect();
             UpdateParentParticle();
         }
-        NativePlantformCallHelper._instance.LogEvent("upgrade_offline_degeen", "offlinedegreen");
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_UPGRADE_OFFLINEDEGREEN, "offlinedegreen");
     }
 
     public void WatchAdFinished(string msg)
@@ -77,7 +77,7 @@ public class OffLineCoinUpContro : MonoBehaviour
             return;
         }
         string[] msgs = msg.Split(',');
-        if (msgs[1] == "REWARD_UPGRADE_SPEED" && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OffLine)
+        if (msgs[1] == NativePlantformCallHelper.REWARD_UPGRADE_SPEED && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OffLine)
         {
             // The effect is delayed by 0.5 s, while the rate is raised right away with the free,
             // non-paid upgrade.
@@ -86,7 +86,7 @@ public class OffLineCoinUpContro : MonoBehaviour
             GamePoorManager._instance.ClearStillLevel();
             GamePoorManager._instance.OffLineCoinGainUp(false);
             UpdatePanelText();
-            NativePlantformCallHelper._instance.LogEvent("upgrade_rw_finish", msgs[1]);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_UPGRADE_AD_FINISH, msgs[1]);
             watchAdUpgradeButton.gameObject.SetActive(false);
             AddOffLineDegreenButton.gameObject.SetActive(true);
             UpdatePanel();
@@ -110,7 +110,7 @@ public class OffLineCoinUpContro : MonoBehaviour
             return;
         }
         string[] msgs = msg.Split(',');
-        if (msgs[1] == "REWARD_UPGRADE_SPEED")
+        if (msgs[1] == NativePlantformCallHelper.REWARD_UPGRADE_SPEED)
         {
             GamePoorManager._instance.ClearStillLevel();
             watchAdUpgradeButton.gameObject.SetActive(false);
@@ -137,7 +137,7 @@ public class OffLineCoinUpContro : MonoBehaviour
         if (GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OffLine)
         {
             // The ad upgrade button is only offered while the offline panel is the current panel.
-            bool stateShow = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_UPGRADE_SPEED");
+            bool stateShow = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
             
             if (!stateShow)
             {
@@ -151,7 +151,7 @@ public class OffLineCoinUpContro : MonoBehaviour
                 {
                     // The event is logged only when the ad button is eligible, with whether the ad
                     // was loaded.
-                    NativePlantformCallHelper._instance.LogEvent("will_upgrade_reward", stateShow.ToString());
+                    NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_WILL_SHOW_UPGRADE_REWARD, stateShow.ToString());
                     if (stateShow)
                     {
                         watchAdUpgradeButton.gameObject.SetActive(true);
@@ -260,12 +260,12 @@ public class OffLineCoinUpContro : MonoBehaviour
     /// </summary>
     public void OnAdBtnClick()
     {
-        bool states = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_UPGRADE_SPEED");
+        bool states = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
         if (states)
         {
             //调用奖励广告
-            NativePlantformCallHelper._instance.CallShowRewardAd("REWARD_UPGRADE_SPEED");
-            NativePlantformCallHelper._instance.LogEvent("click_upgrade_rw_btn", "click");
+            NativePlantformCallHelper._instance.CallShowRewardAd(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_CLICK_UPGRADE_REWARD_BTN, "click");
             // On iPhone the game pauses for the ad and resumes in WatchAdClosed.
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
