@@ -10,6 +10,6 @@ public class StartInput : MonoBehaviour
     private void OnMouseDown()
     {
         SceneManager.LoadScene("main");
-        NativePlantformCallHelper._instance.LogEvent("new_level", "startnew");
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_NEW_LEVEL, "startnew");
     }
 }
