@@ -41,10 +41,10 @@ public class WinPanelController : MonoBehaviour
         // Called each time the panel opens, so opening it twice counts two levels.
         GamePoorManager._instance.AddTotalLevel();
 
-        NativePlantformCallHelper._instance.LogEvent("game_win", "Win");
-        NativePlantformCallHelper._instance.CallLoadRewardAd("REWARD_REVIVAL");
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_GAME_WIN, "Win");
+        NativePlantformCallHelper._instance.CallLoadRewardAd(NativePlantformCallHelper.REWARD_REVIVAL);
 
-        NativePlantformCallHelper._instance.CallLoadInstatialAd("INSTITIAL_WIN");
+        NativePlantformCallHelper._instance.CallLoadInstatialAd(NativePlantformCallHelper.INSTITIAL_WIN);
 
         expContro.HidenAllElemes();
 
@@ -57,7 +57,7 @@ public class WinPanelController : MonoBehaviour
 
             Dictionary<string, string> dic = new Dictionary<string, string>();
             dic.Add("revivalTime",revivalTime.ToString());
-            NativePlantformCallHelper._instance.LogEvent("boss_revival", dic);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_BOSS_REVIVAL, dic);
         }
         else
         {
