@@ -93,8 +93,8 @@ public class PlayerController : MonoBehaviour
                 timeSpentInvincible += Time.deltaTime;
                 if (timeSpentInvincible < 3.0f)
                 {
-                    float a = timeSpentInvincible % 0.3f;
-                    meshRenderer.enabled = a > 0.15f;
+                    float blinkPhase = timeSpentInvincible % 0.3f;
+                    meshRenderer.enabled = blinkPhase > 0.15f;
                     if (leftWheel)
                         leftWheel.gameObject.SetActive(meshRenderer.enabled);
                     if (rightWheel)
@@ -254,12 +254,12 @@ public class PlayerController : MonoBehaviour
     }
 
     //平滑移动汽车
-    private void MoothingMovePlayer(Vector2 targetPos, float playerMoveSmothing)
+    private void MoothingMovePlayer(Vector2 targetPos, float moveSmothing)
     {
         // y is pinned, so the car only moves sideways.
         targetPos.y = transform.position.y;
         //下一个移动位置
-        Vector2 newPoss = Vector3.Lerp(transform.position, targetPos, Time.deltaTime * playerMoveSmothing);
+        Vector2 newPoss = Vector3.Lerp(transform.position, targetPos, Time.deltaTime * moveSmothing);
         //之间的差值即为具体的滑动距离
         float distance = newPoss.x - transform.position.x;
         //计算的时候，正右方是正方向，正左方是负方向
@@ -314,8 +314,7 @@ public class PlayerController : MonoBehaviour
     private bool CheckState(string animStateName, string layerName = "Base Layer")
     {
         int layerIndex = playerAnimator.GetLayerIndex(layerName);
-        bool re = playerAnimator.GetCurrentAnimatorStateInfo(layerIndex).IsName(animStateName);
-        return re;
+        return playerAnimator.GetCurrentAnimatorStateInfo(layerIndex).IsName(animStateName);
     }
 
     /// <summary>
