@@ -89,7 +89,7 @@ public class SpeedUpContro : MonoBehaviour
         }
 
         // Logged on every click, whether or not the purchase went through.
-        NativePlantformCallHelper._instance.LogEvent("upgrade_speed", "speedup");
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_UPGRADE_SPEED, "speedup");
     }
 
     /// <summary>
@@ -118,7 +118,7 @@ public class SpeedUpContro : MonoBehaviour
         string codeId = args[1];
         // The reward is granted here only on Android; other platforms do not upgrade through this
         // handler.
-        if (codeId == "REWARD_UPGRADE_SPEED" && Application.platform == RuntimePlatform.Android && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.SpeedPanel)
+        if (codeId == NativePlantformCallHelper.REWARD_UPGRADE_SPEED && Application.platform == RuntimePlatform.Android && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.SpeedPanel)
         {
             // The upgrade effect is delayed half a second, likely so it plays after the ad overlay
             // is gone.
@@ -129,7 +129,7 @@ public class SpeedUpContro : MonoBehaviour
             GamePoorManager._instance.SpeedUp(false);
 
             UpdatePanelText(GamePoorManager._instance.SpeedUpCoser);
-            NativePlantformCallHelper._instance.LogEvent("upgrade_rw_finish",codeId);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_UPGRADE_AD_FINISH,codeId);
 
             watchAdUpgradeButton.gameObject.SetActive(false);
             speedUpButton.gameObject.SetActive(true);
@@ -159,7 +159,7 @@ public class SpeedUpContro : MonoBehaviour
 
         string[] args = msg.Split(',');
         string codeId = args[1];
-        if (codeId == "REWARD_UPGRADE_SPEED")
+        if (codeId == NativePlantformCallHelper.REWARD_UPGRADE_SPEED)
         {
             GamePoorManager._instance.ClearStillLevel();
 
@@ -186,7 +186,7 @@ public class SpeedUpContro : MonoBehaviour
 
         if(GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.SpeedPanel)
         {
-            bool adLoaded = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_UPGRADE_SPEED");
+            bool adLoaded = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
 
             // An ad button left visible is hidden if the ad is no longer loaded, so it cannot be
             // clicked for nothing.
@@ -200,7 +200,7 @@ public class SpeedUpContro : MonoBehaviour
             {
                 if (GamePoorManager._instance.CanShowAdUpgradebtn())
                 {
-                    NativePlantformCallHelper._instance.LogEvent("will_upgrade_reward", adLoaded.ToString());
+                    NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_WILL_SHOW_UPGRADE_REWARD, adLoaded.ToString());
                     if(adLoaded)
                     {
                         watchAdUpgradeButton.gameObject.SetActive(true);
@@ -291,10 +291,10 @@ public class SpeedUpContro : MonoBehaviour
     public void OnAdBtnClick()
     {
         // Clicks are ignored when no ad is loaded.
-        if(NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_UPGRADE_SPEED"))
+        if(NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_UPGRADE_SPEED))
         {
-            NativePlantformCallHelper._instance.CallShowRewardAd("REWARD_UPGRADE_SPEED");
-            NativePlantformCallHelper._instance.LogEvent("click_upgrade_rw_btn","click");
+            NativePlantformCallHelper._instance.CallShowRewardAd(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_CLICK_UPGRADE_REWARD_BTN,"click");
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 GamePoorManager._instance.PauseGame();
