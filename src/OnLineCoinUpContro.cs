@@ -61,7 +61,7 @@ public class OnLineCoinUpContro : MonoBehaviour
             UpdateParentPanel();
         }
         // This event is logged on every click, including clicks that could not pay.
-        NativePlantformCallHelper._instance.LogEvent("upgrade_online_degeen","onlinedgreenup");
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_UPGRADE_ONLINEDEGREEN,"onlinedgreenup");
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class OnLineCoinUpContro : MonoBehaviour
         // always the one shown.
         if (GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OnLine)
         {
-            bool couldShowAd = NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_UPGRADE_SPEED");
+            bool couldShowAd = NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
             // An ad button left active by an earlier refresh is hidden once no ad is loaded, so
             // the branch below can fall back to the coin path.
             if (!couldShowAd)
@@ -88,7 +88,7 @@ public class OnLineCoinUpContro : MonoBehaviour
                 // also false while a parent is inactive.
                 if (GamePoorManager._instance.CanShowAdUpgradebtn())
                 {
-                    NativePlantformCallHelper._instance.LogEvent("will_upgrade_reward",couldShowAd.ToString());
+                    NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_WILL_SHOW_UPGRADE_REWARD,couldShowAd.ToString());
                     //能看广告升级
                     if (couldShowAd)
                     {
@@ -228,10 +228,10 @@ public class OnLineCoinUpContro : MonoBehaviour
 
     public void OnAdBtnClick()
     {
-        if (NativePlantformCallHelper._instance.isRewardAdLoaded("REWARD_UPGRADE_SPEED"))
+        if (NativePlantformCallHelper._instance.isRewardAdLoaded(NativePlantformCallHelper.REWARD_UPGRADE_SPEED))
         {
-            NativePlantformCallHelper._instance.CallShowRewardAd("REWARD_UPGRADE_SPEED");
-            NativePlantformCallHelper._instance.LogEvent("click_upgrade_rw_btn", "click");
+            NativePlantformCallHelper._instance.CallShowRewardAd(NativePlantformCallHelper.REWARD_UPGRADE_SPEED);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_CLICK_UPGRADE_REWARD_BTN, "click");
 
             // On iOS the game is paused while the ad plays. WatchAdClosed resumes it, again only
             // on iOS.
@@ -252,7 +252,7 @@ public class OnLineCoinUpContro : MonoBehaviour
             return;
         }
         string[] msgs = msg.Split(',');
-        if (msgs[1] == "REWARD_UPGRADE_SPEED" && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OnLine)
+        if (msgs[1] == NativePlantformCallHelper.REWARD_UPGRADE_SPEED && GamePoorManager._instance.CurrentPanelType == ECurrentShpwPanel_Type.OnLine)
         {
             // Invoke finds the method by name, so renaming LateSpeedUpgrade breaks the delayed
             // effect without a compile error.
@@ -263,7 +263,7 @@ public class OnLineCoinUpContro : MonoBehaviour
             // nothing.
             GamePoorManager._instance.OnLineCoinGainUp(false);
             UpdatePanelText();
-            NativePlantformCallHelper._instance.LogEvent("upgrade_rw_finish", msgs[1]);
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_UPGRADE_AD_FINISH, msgs[1]);
             // The ad button is hidden before UpdatePanel runs, so UpdatePanel decides afresh
             // whether to offer the ad again.
             watchAdUpgradeButton.gameObject.SetActive(false);
@@ -290,7 +290,7 @@ public class OnLineCoinUpContro : MonoBehaviour
         string[] msgs = msg.Split(',');
         // This also runs after a finished ad, so ClearStillLevel and the button reset happen
         // whether or not the ad was finished.
-        if (msgs[1] == "REWARD_UPGRADE_SPEED")
+        if (msgs[1] == NativePlantformCallHelper.REWARD_UPGRADE_SPEED)
         {
             GamePoorManager._instance.ClearStillLevel();
             watchAdUpgradeButton.gameObject.SetActive(false);
