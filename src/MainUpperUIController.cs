@@ -138,8 +138,8 @@ public class MainUpperUIController : MonoBehaviour
     {
         // UseVebrating is 0 for off and anything else for on. Switching it on vibrates once as
         // feedback.
-        int key = GamePoorManager._instance.UseVebrating;
-        if (key == 0)
+        int useVebrating = GamePoorManager._instance.UseVebrating;
+        if (useVebrating == 0)
         {
             GamePoorManager._instance.UseVebrating = 1;
             vebratingBtn.normalSprite = "MAIN_ui_wave";
@@ -154,8 +154,8 @@ public class MainUpperUIController : MonoBehaviour
 
     private void InitBtnsSprite()
     {
-        int key = GamePoorManager._instance.UseVebrating;
-        if (key == 0)
+        int useVebrating = GamePoorManager._instance.UseVebrating;
+        if (useVebrating == 0)
         {
             vebratingBtn.normalSprite = "MAIN_ui_wave_b";
         }
@@ -166,8 +166,8 @@ public class MainUpperUIController : MonoBehaviour
 
         // The sound icons map the opposite way from vibration: 0 shows "MAIN_ui_voice" and 1 shows
         // "_b". OnSoundOnBtnClick must keep the same mapping.
-        int voicekey = GamePoorManager._instance.SoundOn;
-        if (voicekey == 0)
+        int soundOn = GamePoorManager._instance.SoundOn;
+        if (soundOn == 0)
         {
             soundBtn.normalSprite = "MAIN_ui_voice";
         }
@@ -184,8 +184,8 @@ public class MainUpperUIController : MonoBehaviour
     private void OnSoundOnBtnClick()
     {
         // Turning sound on restarts the "bgm" track. Turning it off stops background music.
-        int key = GamePoorManager._instance.SoundOn;
-        if (key == 0)
+        int soundOn = GamePoorManager._instance.SoundOn;
+        if (soundOn == 0)
         {
             GamePoorManager._instance.SoundOn = 1;
             soundBtn.normalSprite = "MAIN_ui_voice_b";
