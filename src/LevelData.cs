@@ -132,7 +132,7 @@ public class LevelData
         for (int i = 0; i < RandomStoneNumber && i < hpList.Count; i++)
         {
             // E.g. a damage per second of 10 gives 3 to 6 HP, truncated.
-            hpList[i] =(int)((float)GamePoorManager._instance.GetHurtDamagePerSecond() * Random.Range(0.3f, 0.6f));
+            hpList[i] =(int)(GamePoorManager._instance.GetHurtDamagePerSecond() * Random.Range(0.3f, 0.6f));
         }
     }
     /// <summary>
