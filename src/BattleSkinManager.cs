@@ -47,20 +47,20 @@ public class BattleSkinManager : MonoBehaviour
     public void SpawnNormalCar(int index)
     {
         var oldPos = Vector3.zero;
-        var ownerCar = GameObject.FindGameObjectWithTag(GamePoorManager.TAG_PLAYER);
-        if (ownerCar != null)
+        var oldCar = GameObject.FindGameObjectWithTag(GamePoorManager.TAG_PLAYER);
+        if (oldCar != null)
         {
-            oldPos = ownerCar.transform.localPosition;
-            Destroy(ownerCar.gameObject);
+            oldPos = oldCar.transform.localPosition;
+            Destroy(oldCar.gameObject);
         }
 
         // Spawned at world (0, posY). Setting the parent afterwards keeps that world position.
-        var carPrefab = Instantiate(carArray[index], new Vector3(0, posY, 0), Quaternion.identity);
+        var newCar = Instantiate(carArray[index], new Vector3(0, posY, 0), Quaternion.identity);
         // Components are initialised before the car is handed to battleManager.
-        carPrefab.GetComponent<PlayerController>().InitComponents();
-        battleManager.PlayerController = carPrefab.GetComponent<PlayerController>();
-        carPrefab.transform.parent = CarParent;
-        if (oldPos != Vector3.zero) carPrefab.transform.localPosition = oldPos;
+        newCar.GetComponent<PlayerController>().InitComponents();
+        battleManager.PlayerController = newCar.GetComponent<PlayerController>();
+        newCar.transform.parent = CarParent;
+        if (oldPos != Vector3.zero) newCar.transform.localPosition = oldPos;
     }
 
     /// <summary>
