@@ -43,8 +43,7 @@ public class SliderExpContro : MonoBehaviour
         {
             // The value is a 0–1 fraction. The percentage is truncated, so 0.999 shows 99%.
             int valueInt = (int)(value * 100);
-            string valueString = valueInt.ToString();
-            percentlabel.text = valueString + '%';
+            percentlabel.text = valueInt.ToString() + '%';
         }
         sliderExp.value = value;
     }
@@ -54,9 +53,9 @@ public class SliderExpContro : MonoBehaviour
         // Exactly four cells are addressed. For example, 7 % 5 = 2 shows levels 6, 7, 8, 9 with 7
         // playing. A multiple of five, such as 10, marks all four cells played and shows 6–9. A
         // negative index matches no branch and changes nothing.
-        int zeroToTwo = currentIndex % 5; //0-4
+        int positionInGroup = currentIndex % 5; //0-4
 
-        if (zeroToTwo == 0)
+        if (positionInGroup == 0)
         {
             //此时为Boss关,要显示的格子关卡索引应该是
             //currentIndex 为5的倍数， 又因为currentIndex 由1开始索引所以格子应该从 currentIndex-4 开始显示
@@ -69,7 +68,7 @@ public class SliderExpContro : MonoBehaviour
             levelCellContros[2].SetLevelIndex(currentIndex - 2);
             levelCellContros[3].SetLevelIndex(currentIndex - 1);
         }
-        else if (zeroToTwo == 1)
+        else if (positionInGroup == 1)
         {
             levelCellContros[0].SetToPlaying();
             levelCellContros[1].SetToWillPlay();
@@ -81,7 +80,7 @@ public class SliderExpContro : MonoBehaviour
             levelCellContros[2].SetLevelIndex((currentIndex + 2));
             levelCellContros[3].SetLevelIndex((currentIndex + 3));
         }
-        else if (zeroToTwo == 2)
+        else if (positionInGroup == 2)
         {
             levelCellContros[0].SetToHadPlay();
             levelCellContros[1].SetToPlaying();
@@ -93,7 +92,7 @@ public class SliderExpContro : MonoBehaviour
             levelCellContros[2].SetLevelIndex((currentIndex + 1));
             levelCellContros[3].SetLevelIndex((currentIndex + 2));
         }
-        else if (zeroToTwo == 3)
+        else if (positionInGroup == 3)
         {
             levelCellContros[0].SetToHadPlay();
             levelCellContros[1].SetToHadPlay();
@@ -106,7 +105,7 @@ public class SliderExpContro : MonoBehaviour
             levelCellContros[2].SetLevelIndex((currentIndex));
             levelCellContros[3].SetLevelIndex((currentIndex + 1));
         }
-        else if (zeroToTwo == 4)
+        else if (positionInGroup == 4)
         {
             levelCellContros[0].SetToHadPlay();
             levelCellContros[1].SetToHadPlay();
