@@ -6,7 +6,7 @@ using DG.Tweening;
 /// </summary>
 public class BackThemsPoolContro : MonoBehaviour
 {
-    private UIScrollView carScorollView;
+    private UIScrollView themScorollView;
 
     private UIButton okBtn;
     private UILabel themNumberLabel;
@@ -33,9 +33,9 @@ public class BackThemsPoolContro : MonoBehaviour
     private void Awake()
     {
 
-        carScorollView = transform.Find("Sprite-ThemsBg/Scroll View").GetComponent<UIScrollView>();
+        themScorollView = transform.Find("Sprite-ThemsBg/Scroll View").GetComponent<UIScrollView>();
 
-        backThemItems = carScorollView.GetComponentsInChildren<BackThemItem>();
+        backThemItems = themScorollView.GetComponentsInChildren<BackThemItem>();
 
         okBtn = transform.Find("Button-Ok").GetComponent<UIButton>();
         quitBtn = transform.Find("Button-Quit").GetComponent<UIButton>();
@@ -47,8 +47,8 @@ public class BackThemsPoolContro : MonoBehaviour
         quitBtn.onClick.Add(new EventDelegate(QuitBtnClick));
 
 
-        carScorollView.onDragFinished += OnDragFinished;
-        carScorollView.onDragStarted += onDragStart;
+        themScorollView.onDragFinished += OnDragFinished;
+        themScorollView.onDragStarted += onDragStart;
 
     }
 
@@ -66,10 +66,10 @@ public class BackThemsPoolContro : MonoBehaviour
 
     private void CaculatePosX()
     {
-        themCellPosXArray[0] = carScorollView.transform.localPosition.x;
+        themCellPosXArray[0] = themScorollView.transform.localPosition.x;
         for (int i = 1; i < backThemNumber; i++)
         {
-            themCellPosXArray[i] = carScorollView.transform.localPosition.x - 400 * i;
+            themCellPosXArray[i] = themScorollView.transform.localPosition.x - 400 * i;
         }
     }
 
@@ -90,7 +90,7 @@ public class BackThemsPoolContro : MonoBehaviour
 
         for (int i = 0; i < backThemNumber; i++)
         {
-            float currentPosX = carScorollView.transform.localPosition.x;
+            float currentPosX = themScorollView.transform.localPosition.x;
             float distance = Mathf.Abs(themCellPosXArray[i] - currentPosX);
 
             if (distance < minDis)
@@ -112,11 +112,11 @@ public class BackThemsPoolContro : MonoBehaviour
     {
         if (isFinished)
         {
-            Vector2 currentPos = carScorollView.transform.localPosition;
+            Vector2 currentPos = themScorollView.transform.localPosition;
             // Eases toward the chosen cell by a share of deltaTime·15 per frame.
             currentPos.x = Mathf.Lerp(currentPos.x, themCellPosXArray[currentIndex], Time.deltaTime * 15);
 
-            carScorollView.transform.localPosition = currentPos;
+            themScorollView.transform.localPosition = currentPos;
         }
     }
 

@@ -55,7 +55,7 @@ public class BossShowPanel : MonoBehaviour {
             bossSelectPanel.ShowPanel();
         }
         HidenHandParent();
-        NativePlantformCallHelper._instance.LogEvent("boss_entrance_click", "boss_entance");
+        NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_BOSS_ENTRANCE_CLICK, "boss_entance");
     }
 
     public void HidenHandParent() {

@@ -168,7 +168,7 @@ public class CarPoolPanelContro : MonoBehaviour
             GamePoorManager._instance.CarCost *= 2;
             particleControllers[currentIndex - 1].ShowEffect();
 
-            NativePlantformCallHelper._instance.LogEvent("buy_car", currentIndex.ToString() + "|" + GamePoorManager._instance.GetCarNumber().ToString());
+            NativePlantformCallHelper._instance.LogEvent(NativePlantformCallHelper.EVENT_BUY_CAR, currentIndex.ToString() + "|" + GamePoorManager._instance.GetCarNumber().ToString());
             AudioManager.Instance.PlayNormalSound("buy", 1);
         }
         // Buttons and car art refresh whether or not the purchase went through.

@@ -662,7 +662,7 @@ public class GamePoorManager : MonoBehaviour {
         return shadowEffectPool.Spawn(_shadowPrefab, new Vector3(-100, -100, -100), Quaternion.identity);        //返回一个阴影特效
     }
 
-    public void SaveShadowFeect(Transform shadowToSave)
+    public void SaveShadowEffect(Transform shadowToSave)
     {
         shadowEffectPool.Despawn(shadowToSave);         //删除阴影的效果
     }
@@ -697,7 +697,7 @@ public class GamePoorManager : MonoBehaviour {
     }
 
     //得到一个狗币预设体
-    public GameObject GetCoinPrefabFromPoor(ECoinType eCoinType)
+    public GameObject GetCoinFromPoor(ECoinType eCoinType)
     {
         GameObject ret = null;
         switch (eCoinType)

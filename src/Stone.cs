@@ -766,7 +766,7 @@ public class Stone : MonoBehaviour
         for(int i = 0;i < spawnCoinList.Count; i++)
         {
             // Coins come from the pool, start at the stone's centre and get a random push.
-            GameObject coin = GamePoorManager._instance.GetCoinPrefabFromPoor(spawnCoinList[i]);
+            GameObject coin = GamePoorManager._instance.GetCoinFromPoor(spawnCoinList[i]);
             coin.GetComponent<Coin>().AddRandomVelocity();        //初始化速度
             coin.transform.position = this.gameObject.transform.position;     //设置位置
         }
@@ -942,7 +942,7 @@ public class Stone : MonoBehaviour
         stoneModel.GameManager.ReMoveStoneFromStoneManager(this);        //移除对应的stone球
         // The shadow goes back to the pool. Destroying the stone does not destroy the shadow,
         // because it is a separate object.
-        GamePoorManager._instance.SaveShadowFeect(shadonContro.transform);        //存储stone球影子
+        GamePoorManager._instance.SaveShadowEffect(shadonContro.transform);        //存储stone球影子
         
         //屏幕震动
         CameraController._instance.Shaking(stoneSizeType);
